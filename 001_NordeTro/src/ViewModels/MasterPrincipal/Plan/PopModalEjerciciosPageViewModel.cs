@@ -1,0 +1,42 @@
+using System;
+using NordeTro.Helpers;
+using NordeTro.Models;
+using NordeTro.Templates;
+using NordeTro.Templates.DayDetails;
+using NordeTro.ViewModels.Base;
+using NordeTro.ViewModels.DayDetails;
+
+namespace NordeTro.ViewModels.MasterPrincipal.Plan
+{
+    public class PopModalEjerciciosPageViewModel : BindableBase
+    {
+        PlanEntrenamientoEjercicios planejerccios;
+        public PlanEntrenamientoEjercicios Plan
+        {
+            get { return planejerccios; }
+            set { SetProperty(ref planejerccios, value); }
+        }
+
+        public PopModalEjerciciosPageViewModel(PlanEntrenamientoEjercicios plan)
+        {
+            try
+            {
+                Plan = new PlanEntrenamientoEjercicios();
+                Plan = plan;
+
+                // The height is two thirds of the screen height, using integer division. For
+                // example, 800 gives 266, so the height is 532.
+                int AnchoModal = App.Alto / 3; 
+
+                var Alto = AnchoModal + AnchoModal;
+
+                // The popup spans the full screen width.
+                Plan.Ancho = App.Ancho;
+                Plan.Alto = Alto;
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,130 @@
+using Newtonsoft.Json;
+using NordeTro.DbLocal;
+using NordeTro.Dependency;
+using NordeTro.Helpers;
+using NordeTro.Models;
+using NordeTro.Services;
+using NordeTro.ViewModels.Base;
+using System;
+using System.Collections.Generic;
+using System.Windows.Input;
+using Xamarin.Forms;
+using NordeTro.Views.Principal.Vivo;
+using NordeTro.Views.Principal.Entrenamiento;
+using NordeTro.Views.Principal.Nutricion;
+using NordeTro.Views.Principal.Motivacion;
+using System.Collections.ObjectModel;
+using NordeTro.ViewModels.MasterPrincipal.Entrenamiento;
+using Xamarin.Essentials;
+
+namespace NordeTro.ViewModels.MasterPrincipal.Vivo
+{
+    /// <summary>
+    /// Lists the branches of the stored user's client. Tapping one opens its live classes.
+    /// </summary>
+    public class SedesVivoPageViewModel : BindableBase
+    {
+        bool isBusy;
+        public bool IsBusy
+        {
+            get { return isBusy; }
+            set { SetProperty(ref isBusy, value); }
+        }
+
+        ObservableCollection<SedesTurnosModel>  listReservas;
+        public ObservableCollection<SedesTurnosModel> ListReservas
+        {
+            get { return listReservas; }
+            set { SetProperty(ref listReservas, value); }
+        }
+
+        /// <summary>
+        /// LoadTurnos runs on construction and again through IsBusyCommand. Each run replaces the
+        /// collection.
+        /// </summary>
+        public SedesVivoPageViewModel()
+        {
+            LoadTurnos();
+            IsBusyCommand = new Command(LoadTurnos);
+        }
+        public ICommand IsBusyCommand { get; set; }
+        public ICommand ItemClickCommand
+        {
+            get
+            {
+                return new Command((item) =>
+                {
+                    var d = item as SedesTurnosModel;
+                    OnTapSelectedReserva(d);
+                });
+            }
+        }
+
+        async void RegistrarUbicacion()
+        {
+            GeoLocalizacion geo = new GeoLocalizacion();
+            var ad = await geo.Localizacion("3");
+        }
+
+        private async void LoadTurnos()
+        {
+            try
+            {
+                IsBusy = true;
+                ListReservas = new ObservableCollection<SedesTurnosModel>();
+                ListReservas.Clear();
+                ServiceClient service = new ServiceClient();
+                DbContext db = new DbContext();
+                var user = db.GetUsuario();
+
+                // The client comes from the stored user, so a user must have been saved at login
+                // first.
+                string url = "pnl/spapp/wsturnero_sedes?client=" + user.Client + "";
+                DependencyService.Get<IProgressDialog>().ProgressDialogShow();
+
+                var response = await service.GetListAllWithParam<List<SedesTurnosModel>>(Configuration.BaseUrl, url);
+
+                DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                // Only a null response shows an error. An empty list leaves the screen empty.
+                if (response != null)
+                {
+                    if (response.Count > 0)
+                    {
+                        foreach (var d in response)
+                        {
+                            d.ImageConvert = ImageConvert.ConvertToBase(d.Sede_logo);
+                            ListReservas.Add(d);
+                        }
+                    }
+                }
+                else
+                {
+                    App.MessageError("No se pudo cargar la vista");
+                }
+                // IsBusy is cleared only on this path. The catch hides the dialog only.
+                IsBusy = false;
+            }
+            catch (Exception)
+            {
+                DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+            }
+        }
+
+        void OnTapSelectedReserva(SedesTurnosModel SelectedReserva)
+        {
+            try
+            {
+                if (SelectedReserva != null)
+                {                    
+                    // The menu pane is closed before the branch page is pushed on the detail
+                    // navigation.
+                    App.MasterPageDetail.IsPresented = false;
+                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisVivoPage(SelectedReserva.Sede));                        
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
