@@ -1,10 +1,7 @@
 using System;
 using NordeTro.Helpers;
 using NordeTro.Models;
-using NordeTro.Templates;
-using NordeTro.Templates.DayDetails;
 using NordeTro.ViewModels.Base;
-using NordeTro.ViewModels.DayDetails;
 
 namespace NordeTro.ViewModels.MasterPrincipal.Plan
 {

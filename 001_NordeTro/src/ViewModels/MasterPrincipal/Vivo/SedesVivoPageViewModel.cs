@@ -10,11 +10,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Xamarin.Forms;
 using NordeTro.Views.Principal.Vivo;
-using NordeTro.Views.Principal.Entrenamiento;
-using NordeTro.Views.Principal.Nutricion;
-using NordeTro.Views.Principal.Motivacion;
 using System.Collections.ObjectModel;
-using NordeTro.ViewModels.MasterPrincipal.Entrenamiento;
 using Xamarin.Essentials;
 
 namespace NordeTro.ViewModels.MasterPrincipal.Vivo
@@ -63,7 +59,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
         async void RegistrarUbicacion()
         {
             GeoLocalizacion geo = new GeoLocalizacion();
-            var ad = await geo.Localizacion("3");
+            await geo.Localizacion("3");
         }
 
         private async void LoadTurnos()

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using NordeTro.ViewModels.MasterPrincipal.MisBeneficios;
-using NordeTro.Models.MasterPrincipal.BeneficiosPublicidad;
 using ImageCircle.Forms.Plugin.Abstractions;
 using NordeTro.Controls;
 

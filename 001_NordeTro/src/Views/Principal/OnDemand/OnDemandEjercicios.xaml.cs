@@ -1,5 +1,4 @@
 using NordeTro.Models;
-using NordeTro.ViewModels.Inscripcion;
 using NordeTro.ViewModels.MasterPrincipal.OnDemand;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,0 +1,9 @@
+namespace NordeTro.Models
+{
+    public class PickerCustom
+    {
+        public int Key { get; set; }
+
+        public string Value { get; set; }
+    }
+}
