@@ -7,6 +7,7 @@ using NordeTro.DbLocal;
 using NordeTro.Dependency;
 using NordeTro.Helpers;
 using NordeTro.Models;
+using ResponseMessage = NordeTro.Models.ResponseModel;
 using NordeTro.Services;
 using NordeTro.Views.Session;
 using NordeTro.ViewModels.Base;

@@ -1,6 +1,7 @@
 using NordeTro.Dependency;
 using NordeTro.Helpers;
 using NordeTro.Models;
+using ResponseMessage = NordeTro.Models.ResponseModel;
 using NordeTro.Services;
 using NordeTro.Views.Principal;
 using System;

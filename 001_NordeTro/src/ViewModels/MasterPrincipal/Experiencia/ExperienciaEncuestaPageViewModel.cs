@@ -23,7 +23,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
         public Picker Respuesta { get; set; }
         string iDEncuesta;
         public string _titulo;
-        public bool btnValorarIsEnabled { get; set; }
+        public bool btnValorarIsEnabled { get; set; } = true;
 
         public string Titulo { get { return _titulo; } set { SetProperty(ref _titulo, value); } }
         public string Comentario { get { return comentario; } set { SetProperty(ref comentario, value); } }

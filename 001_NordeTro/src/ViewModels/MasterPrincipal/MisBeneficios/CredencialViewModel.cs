@@ -57,6 +57,10 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
                 var response = await serviceClient.GetListAllWithParam<ContratosModel>(Configuration.BaseUrl,
                $"pnl/api/get_membresias_socioApp?client={user.Client}&socio={user.DNI}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                // The contract's details show only when the member has one; else "no current
+                // activities" does.
+                IsVisibleContratos = !string.IsNullOrEmpty(response?.Contrato);
+                IsVisibleNoContratos = !IsVisibleContratos;
                 // A null response shows an error and leaves every card field unset.
                 if (response != null)
                 {

@@ -26,7 +26,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
 
         public Picker Respuesta { get; set; }
 
-        public bool btnValorarIsEnabled { get; set; }
+        public bool btnValorarIsEnabled { get; set; } = true;
 
         public string Titulo
         {

@@ -23,7 +23,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         string idReserva;
         string descripcion_concepto;
         public string Titulo { get; set; }
-        public bool btnValorarIsEnabled { get; set; }
+        public bool btnValorarIsEnabled { get; set; } = true;
         public string Comentario { get { return comentario; } set { SetProperty(ref comentario, value); } }
         string comentario;
         public List<PickerCustom> ListaPicker { get; set; }

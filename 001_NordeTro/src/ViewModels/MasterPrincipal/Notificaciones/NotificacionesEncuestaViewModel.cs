@@ -21,7 +21,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
 
         public Picker Respuesta { get; set; }
 
-        public bool btnValorarIsEnabled { get; set; }
+        public bool btnValorarIsEnabled { get; set; } = true;
 
         public string Titulo
         {

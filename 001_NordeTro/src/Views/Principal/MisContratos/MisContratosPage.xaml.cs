@@ -1,4 +1,4 @@
-using NordeTro.ViewModels.MasterPrincipal.Contratos;
+using NordeTro.ViewModels.MasterPrincipal.MisBeneficios;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -15,7 +15,7 @@ namespace NordeTro.Views.Principal.MisContratos
         {
             InitializeComponent();
             // Set after InitializeComponent so XAML bindings resolve against this view model.
-            this.BindingContext = new ContratosViewModel();
+            this.BindingContext = new CredencialViewModel();
         }
     }
 }

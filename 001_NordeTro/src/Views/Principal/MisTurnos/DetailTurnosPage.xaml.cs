@@ -10,7 +10,7 @@ namespace NordeTro.Views.Principal.MisTurnos
             InitializeComponent();
             // Every binding on the page reads from this view model, so it must be set for the
             // labels and buttons to show data.
-            BindingContext = new DetailTurnosPageViewModel(Id, turnoFecha);
+            BindingContext = new DetailTurnosPageLayoutViewModel(Id, turnoFecha);
         }
     }
 }
