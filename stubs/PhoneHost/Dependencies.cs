@@ -11,11 +11,11 @@ using NordeTro.Models;
 
 namespace PhoneHost
 {
-    /// <summary>Counts shows and hides in <see cref="Phone.ProgressShows"/>/<see cref="Phone.ProgressHides"/>.</summary>
+    /// <summary>One dialog, as on the phone: <see cref="Phone.ProgressShowing"/>, with the calls counted.</summary>
     public sealed class ProgressDialog : IProgressDialog
     {
-        public void ProgressDialogShow() => Interlocked.Increment(ref Phone.progressShows);
-        public void ProgressDialogHide() => Interlocked.Increment(ref Phone.progressHides);
+        public void ProgressDialogShow() { Phone.progressShowing = true; Interlocked.Increment(ref Phone.progressShows); }
+        public void ProgressDialogHide() { Phone.progressShowing = false; Interlocked.Increment(ref Phone.progressHides); }
     }
 
     public sealed class FilePath : IFilePath

@@ -26,6 +26,7 @@ namespace PhoneHost
         static readonly ConditionalWeakTable<object, object> Hooked = new ConditionalWeakTable<object, object>();
         static bool initialized;
         internal static int progressShows, progressHides;
+        internal static volatile bool progressShowing;
 
         /// <summary>Every alert shown, in order (lock it when reading while the app runs on other threads).</summary>
         public static readonly List<Alert> Alerts = new List<Alert>();
@@ -37,6 +38,8 @@ namespace PhoneHost
         public static readonly List<Uri> OpenedUris = new List<Uri>();
         public static int ProgressShows => Volatile.Read(ref progressShows);
         public static int ProgressHides => Volatile.Read(ref progressHides);
+        /// <summary>Whether the one progress dialog is on screen: a show while it is shows nothing more, a hide hides it.</summary>
+        public static bool ProgressShowing => progressShowing;
 
         /// <summary>Platform, alert answering, the app's dependencies, screen size, push registration. Once per process.</summary>
         public static void Init()
@@ -66,6 +69,7 @@ namespace PhoneHost
             NextAnswers.Clear();
             Answer = null;
             progressShows = progressHides = 0;
+            progressShowing = false;
         }
 
         /// <summary>Makes app the current application and shows its MainPage, and every later one.</summary>
@@ -82,7 +86,7 @@ namespace PhoneHost
             Show(app.MainPage);
         }
 
-        /// <summary>Waits (at most maxMs) until every progress dialog shown has been hidden and that held 100 ms.</summary>
+        /// <summary>Waits (at most maxMs) until the progress dialog is hidden and nothing showed or hid it for 100 ms.</summary>
         public static bool WaitIdle(int maxMs = 5000)
         {
             var end = DateTime.UtcNow.AddMilliseconds(maxMs);
@@ -90,8 +94,8 @@ namespace PhoneHost
             int last = -1;
             while (DateTime.UtcNow < end)
             {
-                int shows = ProgressShows, hides = ProgressHides;
-                if (shows != hides || shows != last) { last = shows == hides ? shows : -1; stableSince = Environment.TickCount; }
+                int calls = ProgressShows + ProgressHides;
+                if (ProgressShowing || calls != last) { last = calls; stableSince = Environment.TickCount; }
                 else if (Environment.TickCount - stableSince >= 100) return true;
                 Thread.Sleep(10);
             }

@@ -31,7 +31,6 @@ namespace NordeTro.Services
                 {
                     // The service's reply is not used.
                     var resultPuntos = await client.GetListAllWithParam<RegistraUbicacion>(Configuration.BaseUrl, $"pnl/api/ws_geolocalizacion?client={user.Client}&socio={user.IdUser}&lat={location.Latitude.ToString()}&lng={location.Longitude.ToString()}&menu={punto}");
-                    DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 }
             }
             catch (FeatureNotSupportedException)
@@ -47,6 +46,8 @@ namespace NordeTro.Services
             {
                 // Unable to get location
             }
+            // Hidden whether or not a position was sent, so the dialog never stays on screen.
+            DependencyService.Get<IProgressDialog>().ProgressDialogHide();
         }
     }
 }
