@@ -91,14 +91,14 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
             {
                 if (SelectedItemPublicidad != null)
                 {
-                    // A null or empty Url skips the browser, and the list is still reloaded.
+                    // The reload starts first, so it happens even where no browser can open.
+                    loadHome();
+                    // A null or empty Url skips the browser.
                     if (SelectedItemPublicidad.Url != "" && SelectedItemPublicidad.Url != null)
                     {
-                        // The task is discarded, so the reload starts without waiting for the
-                        // browser. A failure inside that task is not seen by this catch.
+                        // The task is discarded, so nothing waits for the browser.
                         _ = Browser.OpenAsync(SelectedItemPublicidad.Url);
                     }
-                    loadHome();
                 }
             }
             catch (Exception)
