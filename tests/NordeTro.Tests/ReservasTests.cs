@@ -14,12 +14,12 @@ namespace NordeTro.Tests
 {
     public class ReservasTests : AppTest
     {
-        /// <summary>Presses a button of the row's cell, built from the list's ItemTemplate.</summary>
+        /// <summary>Presses a visible button of the row's cell, built from the list's ItemTemplate.</summary>
         static void PressInRow<T>(Func<T, bool> match, string text)
         {
             var list = Find<CustomListView>();
             int index = ((IEnumerable)list.ItemsSource).Cast<object>().ToList().FindIndex(i => i is T item && match(item));
-            ((IButtonController)Find<Button>(b => b.Text == text, list.TemplatedItems[index])).SendClicked();
+            ((IButtonController)Find<Button>(b => b.Text == text && b.IsVisible, list.TemplatedItems[index])).SendClicked();
             Phone.WaitIdle();
         }
 
@@ -154,7 +154,7 @@ namespace NordeTro.Tests
             Menu("Notificaciones");
             Until(() => Items<NotificacionesModel>().Count == 4, "the notifications");
             Assert.Contains("Label: Nuevo horario de pileta", Text);
-            Assert.Contains("Label: 10/12/2026", Text);
+            Assert.Contains("Label: 30/11/2026", Text);
             Assert.Contains("Label: Desde el lunes la pileta abre a las 7. Cuéntenos qué le parece.", Text);
             PressInRow<NotificacionesModel>(n => n.Evento == "500", "Encuesta");
             Assert.IsType<MisNotificacionesEncuestaPage>(Screen);
