@@ -40,6 +40,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
         /// </summary>
         public SedesVivoPageViewModel()
         {
+            RegistrarUbicacion();
             LoadTurnos();
             IsBusyCommand = new Command(LoadTurnos);
         }

@@ -60,6 +60,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
         {
             ISede = Sede;
             StartDate = DateTime.Now;
+            IsBusyCommand = new Command(LoadTurnos);
         }
         public ICommand IsBusyCommand { get; set; }
         public ICommand ItemClickCommand
