@@ -75,6 +75,13 @@ namespace NordeTro.Tests
 
         protected static Page Screen => Phone.CurrentPage;
 
+        /// <summary>Goes back a page, as the back button does.</summary>
+        protected static void Back()
+        {
+            Screen.Navigation.PopAsync();
+            Phone.WaitIdle();
+        }
+
         protected static string Text => Phone.Describe();
 
         protected static IEnumerable<Element> Tree(Element root)

@@ -36,12 +36,6 @@ namespace NordeTro.Tests
             Until(() => Text.Contains("Label: Cupo disponible:\nLabel: "), "the detail");
         }
 
-        static void Back()
-        {
-            Screen.Navigation.PopAsync();
-            Phone.WaitIdle();
-        }
-
         static void Answered(int count) => Until(() => Alerts.Count == count, count + " alerts");
 
         static ImageButton Spot(int n) => Find<ImageButton>(b => (string)b.CommandParameter == "A-" + n);

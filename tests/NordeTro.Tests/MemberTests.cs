@@ -120,7 +120,7 @@ namespace NordeTro.Tests
             Tap<ListaClasesModel>(v => v.Link.EndsWith(".mp4"));
             Assert.IsType<OnDemandEjercicios>(Screen);
             Assert.EndsWith(".mp4", ((UrlWebViewSource)Find<WebView>().Source).Url);
-            Screen.Navigation.PopAsync();
+            Back();
 
             Tap<ListaClasesModel>(v => v.Link.EndsWith(".gif"));
             Assert.IsType<OnDemandGifPage>(Screen);
@@ -157,7 +157,7 @@ namespace NordeTro.Tests
                 Tap(media);
                 Assert.IsType(page, Screen);
                 Assert.Contains("Label: Series:", Text);
-                Screen.Navigation.PopAsync();
+                Back();
             }
         }
 

@@ -116,8 +116,7 @@ namespace NordeTro.Tests
             Until(() => Alerts.Count == 1, "the refusal");
             Assert.Equal("Esta pregunta ya fue respondida para la reserva.", Alerts[0].Message);
             Assert.IsType<MisReservasDDJJEncuestaPage>(Screen);
-            Screen.Navigation.PopAsync();
-            Phone.WaitIdle();
+            Back();
 
             Tap<ExperienciasModel>(e => e.IdEncuesta == "31");
             Answer(0, "");
