@@ -107,6 +107,7 @@ namespace NordeTro.Tests
             Press("LISTA DE ESPERA");
             Answered(1);
             Assert.Equal(("NordeTro", $"Quedó anotado en la lista de espera de Crossfit del {Es(Today)} (lugar 1)."), (Alerts[0].Title, Alerts[0].Message));
+            Assert.False(Find<Button>(b => b.Text == "LISTA DE ESPERA").IsEnabled);
             lock (Store.Lock)
             {
                 var entry = Store.WaitingList.Single();

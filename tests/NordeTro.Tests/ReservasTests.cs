@@ -31,6 +31,16 @@ namespace NordeTro.Tests
             Type(Find<Editor>(), comment);
         }
 
+        /// <summary>Pulls the shown list down, as a member does to refresh it, and waits for it to load anew.</summary>
+        static void Pull()
+        {
+            var list = Find<CustomListView>();
+            var shown = (ICollection)list.ItemsSource;
+            Until(() => shown.Count > 0, "the list");
+            list.BeginRefresh();
+            Until(() => list.ItemsSource != shown && ((ICollection)list.ItemsSource).Count == shown.Count && !list.IsRefreshing, "the reloaded list");
+        }
+
         static void OpenReservas()
         {
             Menu("Mis Reservas");
@@ -89,14 +99,15 @@ namespace NordeTro.Tests
             Press("Valorar");
             Assert.Empty(Alerts);
 
-            Answer(1, "Buen ritmo");
+            Answer(1, "Estiramientos & respiración");
             Press("Valorar");
             Until(() => Alerts.Count == 1, "the answer");
             Assert.Equal("¡Gracias por calificar la clase!", Alerts[0].Message);
+            Assert.False(Find<Button>(b => b.Text == "Valorar").IsEnabled);
             lock (Store.Lock)
             {
                 var rating = Store.Ratings.Single(r => r.IdReserva == 9001);
-                Assert.Equal(("101", 2, "Buen ritmo"), (rating.Id, rating.Califica, rating.Comentarios));
+                Assert.Equal(("101", 2, "Estiramientos & respiración"), (rating.Id, rating.Califica, rating.Comentarios));
             }
         }
 
@@ -119,13 +130,13 @@ namespace NordeTro.Tests
             Back();
 
             Tap<ExperienciasModel>(e => e.IdEncuesta == "31");
-            Answer(0, "");
+            Answer(0, "Sin síntomas #1");
             Assert.Contains("Label: ¿Estuvo en contacto con un caso confirmado en los últimos 14 días?", Text);
             Assert.Equal(new[] { "No", "Sí" }, Find<Picker>().ItemsSource.Cast<PickerCustom>().Select(p => p.Value));
             Press("Aceptar");
             Until(() => Screen is MisReservasDDJJPage && Items<ExperienciasModel>().Count(e => e.IsVisible) == 2, "the marked declaration");
             Assert.Single(Alerts);
-            lock (Store.Lock) Assert.Contains(Store.DdjjAnswers, a => a.Reserva == 9005 && a.Encuesta == "31" && a.Respuesta == "311");
+            lock (Store.Lock) Assert.Contains(Store.DdjjAnswers, a => a.Reserva == 9005 && a.Encuesta == "31" && a.Respuesta == "311" && a.Comentarios == "Sin síntomas #1");
         }
 
         [Fact]
@@ -136,14 +147,14 @@ namespace NordeTro.Tests
             Until(() => Items<ExperienciasModel>().Count == 3, "the surveys");
             Tap<ExperienciasModel>(e => e.IdEncuesta == "10");
             Assert.IsType<MisExperienciasEncuestaPage>(Screen);
-            Answer(3, "Demora");
+            Answer(3, "Demora & desorden");
             Assert.Contains("Label: ¿Cómo calificaría la atención en recepción?", Text);
             Press("Valorar");
             Until(() => Alerts.Count == 1, "the answer");
             Press("Valorar");
-            Until(() => Alerts.Count == 2, "the refusal");
-            Assert.Equal(new[] { ("NordeTro", "¡Gracias por su opinión!"), ("Error", "Usted ya respondió esta encuesta.") }, Alerts.Select(a => (a.Title, a.Message)));
-            lock (Store.Lock) Assert.Single(Store.Votes, v => v.Encuesta == "10" && v.Socio == "5001" && v.Respuesta == "104" && v.Comentarios == "Demora");
+            Assert.False(Find<Button>(b => b.Text == "Valorar").IsEnabled);
+            Assert.Equal(new[] { ("NordeTro", "¡Gracias por su opinión!") }, Alerts.Select(a => (a.Title, a.Message)));
+            lock (Store.Lock) Assert.Single(Store.Votes, v => v.Encuesta == "10" && v.Socio == "5001" && v.Respuesta == "104" && v.Comentarios == "Demora & desorden");
         }
 
         [Fact]
@@ -157,12 +168,27 @@ namespace NordeTro.Tests
             Assert.Contains("Label: Desde el lunes la pileta abre a las 7. Cuéntenos qué le parece.", Text);
             PressInRow<NotificacionesModel>(n => n.Evento == "500", "Encuesta");
             Assert.IsType<MisNotificacionesEncuestaPage>(Screen);
-            Answer(2, "Muy temprano");
+            Answer(2, "Muy temprano #7");
             Assert.Equal(new[] { "Me sirve más", "Me da igual", "Prefería el anterior" }, Find<Picker>().ItemsSource.Cast<PickerCustom>().Select(p => p.Value));
             Press("Valorar");
             Until(() => Alerts.Count == 1, "the answer");
             Assert.Equal("¡Gracias por su opinión!", Alerts[0].Message);
-            lock (Store.Lock) Assert.Single(Store.Votes, v => v.Encuesta == "40" && v.Socio == "5001" && v.Respuesta == "403" && v.Comentarios == "Muy temprano");
+            Assert.False(Find<Button>(b => b.Text == "Valorar").IsEnabled);
+            lock (Store.Lock) Assert.Single(Store.Votes, v => v.Encuesta == "40" && v.Socio == "5001" && v.Respuesta == "403" && v.Comentarios == "Muy temprano #7");
+        }
+
+        [Fact]
+        public void APullReloadsTheAccountsTheHomeAndTheDeclarations()
+        {
+            StartApp();
+            Type(Placeholder("Número de Documento"), Dni);
+            Press("Ingresar");
+            Pull();
+            Tap<UsuarioModel>(u => u.Client == "1001");
+            Pull();
+            OpenReservas();
+            PressInRow<HistorialReservaModel>(r => r.IdReserva == "9005", "DDJJ");
+            Pull();
         }
     }
 }

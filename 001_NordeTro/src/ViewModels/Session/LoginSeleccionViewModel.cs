@@ -42,6 +42,7 @@ namespace NordeTro.ViewModels.Session
         {
             isToggle = IsToggle;
             LoadTurnos(Documento);
+            IsBusyCommand = new Command(() => LoadTurnos(Documento));
         }
         public ICommand IsBusyCommand { get; set; }
         /// <summary>

@@ -115,7 +115,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                 // respuesta is the server's own answer id, parsed earlier from Idrespuesta, not a
                 // position in the list.
                 ResponseMessage response = await serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl,
-                $"pnl/spapp/ws_encuestas_valoraciones?client={user.Client}&encuesta={this.iDEncuesta}&respuesta={_selectedPicker.Key}&socio={user.IdUser}&comentarios={this.comentario}&token={tableToken.Token}");
+                $"pnl/spapp/ws_encuestas_valoraciones?client={user.Client}&encuesta={this.iDEncuesta}&respuesta={_selectedPicker.Key}&socio={user.IdUser}&comentarios={Uri.EscapeDataString(this.comentario ?? string.Empty)}&token={tableToken.Token}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // Only status_code 200 counts as success. The server's mensaje is shown in both
                 // branches.
@@ -124,6 +124,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                    
                     App.MessageSuccess(response.Mensaje);
                     btnValorarIsEnabled = false;
+                    OnPropertyChanged(nameof(btnValorarIsEnabled));
 
                 }
                 else

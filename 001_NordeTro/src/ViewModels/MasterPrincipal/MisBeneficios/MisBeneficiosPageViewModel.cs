@@ -42,6 +42,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
             UsuarioModel user = db.GetUsuario();
             this.Title = user.NombreApp;
             loadHome();
+            IsBusyCommand = new Command(loadHome);
             credencialCommand = new Command(CredencialCommandExecuted);
         }
         #endregion

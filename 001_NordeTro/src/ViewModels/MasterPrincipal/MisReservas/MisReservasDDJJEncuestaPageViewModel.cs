@@ -161,7 +161,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 // Unlike the automatic survey, no member id or token is sent; the booking
                 // identifies the declaration. It needs a selected answer, because a null
                 // _selectedPicker throws and is caught.
-                var Respond = await _serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_ddjj_digital_valoraciones?client={0}&reserva={1}&encuesta={2}&respuesta={3}&comentarios={4}", User.Client, idReservas, iDEncuesta, _selectedPicker.Key, comentario));
+                var Respond = await _serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_ddjj_digital_valoraciones?client={0}&reserva={1}&encuesta={2}&respuesta={3}&comentarios={4}", User.Client, idReservas, iDEncuesta, _selectedPicker.Key, Uri.EscapeDataString(comentario ?? string.Empty)));
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // A null reply throws here and is caught, and then only the dialog is hidden.

@@ -55,7 +55,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public MisReservasDDJJPageViewModel(string IdReserva)
         {
             idReserva = IdReserva;
-
+            IsBusyCommand = new Command(LoadExperiencia);
         }
 
         #region Cargamos lista experiencia

@@ -102,7 +102,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 UsuarioModel user = db.GetUsuario();
                 ServiceClient serviceClient = new ServiceClient();
                 var response = await serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl,
-               $"pnl/spapp/wsturnero_mis_reservas_calificar?client={user.Client}&id={this.iD}&idReserva={this.idReserva}&califica={_selectedPicker.Key}&comentarios={this.comentario}");
+               $"pnl/spapp/wsturnero_mis_reservas_calificar?client={user.Client}&id={this.iD}&idReserva={this.idReserva}&califica={_selectedPicker.Key}&comentarios={Uri.EscapeDataString(this.comentario ?? string.Empty)}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // Only status_code 200 counts as success. The server's mensaje text is shown in
                 // both branches.
@@ -111,6 +111,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
 
                     App.MessageSuccess(response.Mensaje);
                     btnValorarIsEnabled = false;
+                    OnPropertyChanged(nameof(btnValorarIsEnabled));
 
                 }
                 else

@@ -150,9 +150,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
                 ServiceClient _serviceClient = new ServiceClient();
 
                 // Needs an answer to be selected; with none, _selectedPicker is null, the
-                // exception is caught and only the dialog is hidden. The comment is sent as is,
-                // together with the locally stored token.
-                var Respond = await _serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_encuestas_valoraciones?client={0}&idEncuesta={1}&respuesta={2}&socio={3}&comentarios={4}&token={5}", User.Client, iDEncuesta, _selectedPicker.Key, User.IdUser, comentario, Token.Token));
+                // exception is caught and only the dialog is hidden. The comment is escaped and
+                // sent together with the locally stored token.
+                var Respond = await _serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_encuestas_valoraciones?client={0}&idEncuesta={1}&respuesta={2}&socio={3}&comentarios={4}&token={5}", User.Client, iDEncuesta, _selectedPicker.Key, User.IdUser, Uri.EscapeDataString(comentario ?? string.Empty), Token.Token));
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 if (Respond.StatusCode == 200)
@@ -161,9 +161,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
 
                     App.MessageSuccess(Respond.Mensaje);
 
-                    // Marks the survey as answered. This property has a plain setter that raises
-                    // no change notification.
+                    // Marks the survey as answered.
                     btnValorarIsEnabled = false;
+                    OnPropertyChanged(nameof(btnValorarIsEnabled));
                 }
                 else
                 {

@@ -1225,9 +1225,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
                     if (response.StatusCode == 200)
                     {
-                        // On success this clears IsEnabled (class booking), not IsEnabledLista, so
-                        // the waiting-list command stays available.
-                        IsEnabled = false;
+                        IsEnabledLista = false;
 
                         App.MessageSuccess(response.Mensaje);
 
