@@ -174,6 +174,25 @@ namespace NordeTro.Tests
         }
     
         [Fact]
+        public void AnImageThatIsNotBase64EndsTheLoadWithAMessage()
+        {
+            LogIn();
+            lock (Store.Lock)
+            {
+                Store.Club("1001").branches[0].sede_logo = "sede.png";
+                Store.Club("1001").ondemand[0].photo = "yoga.png";
+            }
+            Menu("Turnos");
+            Until(() => Alerts.Any(a => a.Message == "No se pudo cargar la vista"), "the branches' error");
+            Assert.False(Find<Controls.CustomListView>().IsRefreshing);
+
+            Phone.Reset();
+            Menu("On Demand");
+            Until(() => Alerts.Any(a => a.Message == "No se pudo cargar la vista"), "the classes' error");
+            Assert.False(((TipoClasesPageViewModel)Screen.BindingContext).IsBusy);
+        }
+
+        [Fact]
         public void WithoutTheServiceThePagesSayTheyCouldNotLoad()
         {
             LogIn();

@@ -97,12 +97,12 @@ namespace NordeTro.Tests
             Assert.IsType<MisReservasEncuestaPage>(Screen);
             Assert.Contains("Label: Clase de Funcional", Text);
             Press("Valorar");
-            Assert.Empty(Alerts);
+            Assert.Equal("Debe seleccionar una opción", Alerts.Single().Message);
 
             Answer(1, "Estiramientos & respiración");
             Press("Valorar");
-            Until(() => Alerts.Count == 1, "the answer");
-            Assert.Equal("¡Gracias por calificar la clase!", Alerts[0].Message);
+            Until(() => Alerts.Count == 2, "the answer");
+            Assert.Equal("¡Gracias por calificar la clase!", Alerts[1].Message);
             Assert.False(Find<Button>(b => b.Text == "Valorar").IsEnabled);
             lock (Store.Lock)
             {

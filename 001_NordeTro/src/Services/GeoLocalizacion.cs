@@ -3,6 +3,7 @@ using NordeTro.Helpers;
 using NordeTro.Models;
 using NordeTro.ViewModels.Base;
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -30,7 +31,7 @@ namespace NordeTro.Services
                 if (location != null)
                 {
                     // The service's reply is not used.
-                    var resultPuntos = await client.GetListAllWithParam<RegistraUbicacion>(Configuration.BaseUrl, $"pnl/api/ws_geolocalizacion?client={user.Client}&socio={user.IdUser}&lat={location.Latitude.ToString()}&lng={location.Longitude.ToString()}&menu={punto}");
+                    var resultPuntos = await client.GetListAllWithParam<RegistraUbicacion>(Configuration.BaseUrl, $"pnl/api/ws_geolocalizacion?client={user.Client}&socio={user.IdUser}&lat={location.Latitude.ToString(CultureInfo.InvariantCulture)}&lng={location.Longitude.ToString(CultureInfo.InvariantCulture)}&menu={punto}");
                 }
             }
             catch (FeatureNotSupportedException)

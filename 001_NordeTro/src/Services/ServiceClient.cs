@@ -27,8 +27,8 @@ namespace NordeTro.Services
                 // The path is resolved against BaseUrl as a relative URI, so BaseUrl's last
                 // segment is kept only when it ends with '/'.
                 String url = @where;
-                HttpClient client = new HttpClient { BaseAddress = new Uri(BaseUrl) };
-                HttpResponseMessage response = await client.GetAsync(url);
+                using (HttpClient client = new HttpClient { BaseAddress = new Uri(BaseUrl) })
+                using (HttpResponseMessage response = await client.GetAsync(url))
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     var content = await response.Content.ReadAsStringAsync();

@@ -174,6 +174,7 @@ namespace NordeTro.ViewModels.Session
                             IsNombre = false;
                             IsEmail = false;
                             IsTelefono = false;
+                            IsPicker = false;
                             DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                             // Text fields and the branch name go through Uri.EscapeDataString so a
                             // space or '&' cannot split the query. The Key is an int and needs no

@@ -99,6 +99,8 @@ namespace NordeTro.ViewModels.Session
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 

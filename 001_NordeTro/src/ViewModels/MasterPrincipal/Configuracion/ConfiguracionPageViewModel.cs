@@ -59,6 +59,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Configuracion
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                App.MessageError("No se pudo cargar la configuracion");
             }
         }
 

@@ -143,9 +143,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Contacto
                     IsPicker = false;
                     DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
-                    // The comment is escaped with Uri.EscapeDataString so spaces, '&' or '=' in it
-                    // cannot split the query.
-                    string WHERE = $"pnl/spapp/ws_asistencia_menu?client={usuario.Client}&socio={usuario.IdUser}&sector={SelectedPicker.Key}&sector_nombre={SelectedPicker.Value}&comentarios={Uri.EscapeDataString(Motivo)}";
+                    // The area name and the comment are escaped with Uri.EscapeDataString so
+                    // spaces, '&' or '=' in them cannot split the query.
+                    string WHERE = $"pnl/spapp/ws_asistencia_menu?client={usuario.Client}&socio={usuario.IdUser}&sector={SelectedPicker.Key}&sector_nombre={Uri.EscapeDataString(SelectedPicker.Value ?? string.Empty)}&comentarios={Uri.EscapeDataString(Motivo)}";
 
                     ResponseMessage notifications = await client.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, WHERE);
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();

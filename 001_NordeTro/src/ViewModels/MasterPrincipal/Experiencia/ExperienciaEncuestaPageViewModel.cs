@@ -64,7 +64,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
                 ListaPicker = new List<PickerCustom>();
-                // A null or empty result leaves the picker with no options and shows no message.
+                // An empty result leaves the picker with no options; a null one says the view could
+                // not load.
                 if (resultpackage != null && resultpackage.Count > 0)
                 {
                     foreach (var item in resultpackage)
@@ -73,7 +74,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                         // one shown.
                         Titulo = item.Titulo;
                         // A non-numeric Idrespuesta throws here. The catch then skips the
-                        // notification below, so the picker is not updated.
+                        // notification below and says the view could not load.
                         this.ListaPicker.Add(
                             new PickerCustom
                             {
@@ -81,6 +82,10 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                                 Value = item.Respuesta
                             });
                     }
+                }
+                else if (resultpackage == null)
+                {
+                    App.MessageError("No se pudo cargar la vista");
                 }
                 // ListaPicker has no change notification of its own. Without this call the Picker
                 // would never see the newly assigned list.
@@ -90,6 +95,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
         #endregion
@@ -100,13 +106,17 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
         public ICommand EncuestaCommand { get; set; }
 
         /// <summary>
-        /// With no answer selected, _selectedPicker is null and the query throws. The catch hides
-        /// the dialog, and nothing is sent.
+        /// With no answer selected, nothing is sent and the member is asked to pick one.
         /// </summary>
         async void EncuestaCommandExecuted()
         {
             try
             {
+                if (_selectedPicker == null)
+                {
+                    App.MessageError("Debe seleccionar una opción");
+                    return;
+                }
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 DbContext db = new DbContext();
                 UsuarioModel user = db.GetUsuario();
@@ -118,8 +128,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                 $"pnl/spapp/ws_encuestas_valoraciones?client={user.Client}&encuesta={this.iDEncuesta}&respuesta={_selectedPicker.Key}&socio={user.IdUser}&comentarios={Uri.EscapeDataString(this.comentario ?? string.Empty)}&token={tableToken.Token}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // Only status_code 200 counts as success. The server's mensaje is shown in both
-                // branches.
-                if (response.StatusCode == 200)
+                // branches; no reply at all is reported as a connection problem.
+                if (response?.StatusCode == 200)
                 {
                    
                     App.MessageSuccess(response.Mensaje);
@@ -129,7 +139,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                 }
                 else
                 {
-                    App.MessageError(response.Mensaje);
+                    App.MessageError(response?.Mensaje ?? "Verifique su conexion a internet");
                 }
             }
             catch (Exception)

@@ -90,6 +90,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Indicadores
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
 
         }

@@ -87,9 +87,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
             }
             catch (Exception)
             {
-
-                // Any exception only hides the dialog, and no message reaches the user.
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                App.MessageError("No se pudo cargar la vista");
             }
 
         }

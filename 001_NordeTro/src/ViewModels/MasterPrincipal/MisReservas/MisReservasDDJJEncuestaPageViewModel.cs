@@ -120,13 +120,17 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                         // Every row carries the title, so the last row's title is kept.
                         Titulo = list.Titulo;
                         // A non-numeric Idrespuesta throws. The catch then skips
-                        // OnPropertyChanged, and the picker never receives the options.
+                        // OnPropertyChanged and says the view could not load.
                         ListaPicker.Add(new PickerCustom
                         {
                             Key = int.Parse(list.Idrespuesta),
                             Value = list.Respuesta
                         });
                     }
+                }
+                else if (ListEncuesta == null)
+                {
+                    App.MessageError("No se pudo cargar la vista");
                 }
                 // ListaPicker raises no notification by itself, so it is announced here once
                 // filled.
@@ -136,6 +140,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
         #endregion
@@ -150,6 +155,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         {
             try
             {
+                if (_selectedPicker == null)
+                {
+                    App.MessageError("Debe seleccionar una opción");
+                    return;
+                }
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
                 DbContext db = new DbContext();
@@ -159,13 +169,12 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 ServiceClient _serviceClient = new ServiceClient();
 
                 // Unlike the automatic survey, no member id or token is sent; the booking
-                // identifies the declaration. It needs a selected answer, because a null
-                // _selectedPicker throws and is caught.
+                // identifies the declaration.
                 var Respond = await _serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_ddjj_digital_valoraciones?client={0}&reserva={1}&encuesta={2}&respuesta={3}&comentarios={4}", User.Client, idReservas, iDEncuesta, _selectedPicker.Key, Uri.EscapeDataString(comentario ?? string.Empty)));
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
-                // A null reply throws here and is caught, and then only the dialog is hidden.
-                if (Respond.StatusCode == 200)
+                // No reply at all is reported as a connection problem.
+                if (Respond?.StatusCode == 200)
                 {
                  
 
@@ -174,7 +183,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 }
                 else
                 {
-                    App.MessageError(Respond.Mensaje);
+                    App.MessageError(Respond?.Mensaje ?? "Verifique su conexion a internet");
                 }
 
             }

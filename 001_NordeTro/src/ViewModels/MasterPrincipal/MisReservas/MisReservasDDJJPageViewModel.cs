@@ -84,7 +84,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
 
-                // A null or empty result leaves the list empty with no message.
+                // An empty result leaves the list empty with no message; a null one says the view
+                // could not load.
                 if (ListExp != null && ListExp.Count > 0)
                 {
                     foreach (var list in ListExp)
@@ -103,11 +104,16 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                         ListExperiencia.Add(list);
                     }
                 }
+                else if (ListExp == null)
+                {
+                    App.MessageError("No se pudo cargar la vista");
+                }
             }
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
         #endregion

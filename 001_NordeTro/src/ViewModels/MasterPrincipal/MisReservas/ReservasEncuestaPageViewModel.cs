@@ -90,13 +90,17 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public System.Windows.Input.ICommand EncuestaCommand { get; set; }
 
         /// <summary>
-        /// If no option has been picked, _selectedPicker is null and building the query throws. The
-        /// catch only hides the progress dialog, so nothing is sent and no message is shown.
+        /// If no option has been picked, nothing is sent and the member is asked to pick one.
         /// </summary>
         async void EncuestaCommandExecuted()
         {
             try
             {
+                if (_selectedPicker == null)
+                {
+                    App.MessageError("Debe seleccionar una opción");
+                    return;
+                }
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 DbContext db = new DbContext();
                 UsuarioModel user = db.GetUsuario();
@@ -105,8 +109,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                $"pnl/spapp/wsturnero_mis_reservas_calificar?client={user.Client}&id={this.iD}&idReserva={this.idReserva}&califica={_selectedPicker.Key}&comentarios={Uri.EscapeDataString(this.comentario ?? string.Empty)}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // Only status_code 200 counts as success. The server's mensaje text is shown in
-                // both branches.
-                if (response.StatusCode == 200)
+                // both branches; no reply at all is reported as a connection problem.
+                if (response?.StatusCode == 200)
                 {
 
                     App.MessageSuccess(response.Mensaje);
@@ -116,7 +120,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 }
                 else
                 {
-                    App.MessageError(response.Mensaje);
+                    App.MessageError(response?.Mensaje ?? "Verifique su conexion a internet");
                 }
             }
             catch (Exception)

@@ -85,6 +85,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 

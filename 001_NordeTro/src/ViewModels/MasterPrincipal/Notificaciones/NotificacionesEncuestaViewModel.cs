@@ -112,13 +112,17 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
                         // kept.
                         Titulo = list.Titulo;
                         // int.Parse throws on a non-numeric Idrespuesta. The catch then skips the
-                        // OnPropertyChanged below, so the view never receives the list.
+                        // OnPropertyChanged below and says the view could not load.
                         ListaPicker.Add(new PickerCustom
                         {
                             Key = int.Parse(list.Idrespuesta),
                             Value = list.Respuesta
                         });
                     }
+                }
+                else if (ListEncuesta == null)
+                {
+                    App.MessageError("No se pudo cargar la vista");
                 }
                 // ListaPicker is a plain auto-property, so its change has to be raised by hand
                 // once it is filled.
@@ -128,6 +132,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
         #endregion
@@ -142,6 +147,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
         {
             try
             {
+                if (_selectedPicker == null)
+                {
+                    App.MessageError("Debe seleccionar una opción");
+                    return;
+                }
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 DbContext db = new DbContext();
                 UsuarioModel User = db.GetUsuario();
@@ -149,13 +159,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
 
                 ServiceClient _serviceClient = new ServiceClient();
 
-                // Needs an answer to be selected; with none, _selectedPicker is null, the
-                // exception is caught and only the dialog is hidden. The comment is escaped and
-                // sent together with the locally stored token.
+                // The comment is escaped and sent together with the locally stored token.
                 var Respond = await _serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_encuestas_valoraciones?client={0}&idEncuesta={1}&respuesta={2}&socio={3}&comentarios={4}&token={5}", User.Client, iDEncuesta, _selectedPicker.Key, User.IdUser, Uri.EscapeDataString(comentario ?? string.Empty), Token.Token));
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
-                if (Respond.StatusCode == 200)
+                if (Respond?.StatusCode == 200)
                 {
 
 
@@ -167,7 +175,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
                 }
                 else
                 {
-                    App.MessageError(Respond.Mensaje);
+                    App.MessageError(Respond?.Mensaje ?? "Verifique su conexion a internet");
                 }
 
             }

@@ -74,47 +74,56 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         #region Methods
         private async void GetEntrenamiento()
         {
-            IsBusy = true;
-            // Assigning a new collection replaces the bound list through SetProperty. Clear on the
-            // new, empty collection changes nothing.
-            ListEjercicios = new ObservableCollection<ListaClasesModel>();
-            ListEjercicios.Clear();
-
-            ServiceClient _serviceClient = new ServiceClient();
-            DbContext db = new DbContext();
-            UsuarioModel User = db.GetUsuario();
-
-            var URL = "pnl/spapp/ws_ondemand_detalle?client=" + User.Client + "&socio=" + User.IdUser + "&clase=" + _idClase;
-
-            DependencyService.Get<IProgressDialog>().ProgressDialogShow();
-            var Entrenamiento = await _serviceClient.GetListAllWithParam<List<ListaClasesModel>>(Configuration.BaseUrl, URL);
-            DependencyService.Get<IProgressDialog>().ProgressDialogHide();
-
-            // A null result means the request failed and an empty list means the class has no
-            // exercises. Each case shows its own message, and the list stays empty.
-            if (Entrenamiento != null)
+            try
             {
-                if (Entrenamiento.Count > 0)
+                IsBusy = true;
+                // Assigning a new collection replaces the bound list through SetProperty. Clear on the
+                // new, empty collection changes nothing.
+                ListEjercicios = new ObservableCollection<ListaClasesModel>();
+                ListEjercicios.Clear();
+
+                ServiceClient _serviceClient = new ServiceClient();
+                DbContext db = new DbContext();
+                UsuarioModel User = db.GetUsuario();
+
+                var URL = "pnl/spapp/ws_ondemand_detalle?client=" + User.Client + "&socio=" + User.IdUser + "&clase=" + _idClase;
+
+                DependencyService.Get<IProgressDialog>().ProgressDialogShow();
+                var Entrenamiento = await _serviceClient.GetListAllWithParam<List<ListaClasesModel>>(Configuration.BaseUrl, URL);
+                DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+
+                // A null result means the request failed and an empty list means the class has no
+                // exercises. Each case shows its own message, and the list stays empty.
+                if (Entrenamiento != null)
                 {
-                    foreach (var Item in Entrenamiento)
+                    if (Entrenamiento.Count > 0)
                     {
-                        Item.ImageConvert = ImageConvert.ConvertToBase(Item.Photo);
+                        foreach (var Item in Entrenamiento)
+                        {
+                            Item.ImageConvert = ImageConvert.ConvertToBase(Item.Photo);
 
-                        ListEjercicios.Add(Item);
+                            ListEjercicios.Add(Item);
+                        }
+
+                     }
+                    else
+                    {
+                        NordeTro.App.MessageError("No hay datos");
                     }
-
-                 }
+                }
                 else
                 {
-                    NordeTro.App.MessageError("No hay datos");
+                    App.MessageError("Intentelo mas tarde");
                 }
+
+                IsBusy = false;
             }
-            else
+            catch (Exception)
             {
+                DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                IsBusy = false;
                 App.MessageError("Intentelo mas tarde");
             }
-
-            IsBusy = false;
         }
         private void OnSelectedEjercicios(ListaClasesModel SelectedEjercicios)
         {
@@ -128,12 +137,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
                     if (!string.IsNullOrEmpty(SelectedEjercicios.Link))
                     {
                         string extension = String.Empty;
-                        // Path.GetExtension keeps the leading dot, and Contains matches
-                        // case-sensitively. So only links ending exactly in ".gif" open the GIF
-                        // page; ".GIF" opens the video page.
+                        // Path.GetExtension keeps the leading dot. The query string is left out and
+                        // the case ignored, so "a.GIF?v=2" opens the GIF page too.
                         string[] format = new string[] { ".gif"};
 
-                        extension = Path.GetExtension(SelectedEjercicios.Link);
+                        extension = Path.GetExtension(SelectedEjercicios.Link.Split('?')[0]).ToLowerInvariant();
 
                         if (format.Contains(extension))
                         {

@@ -127,8 +127,10 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
             catch (Exception)
             {
                 // If the request or the image conversion throws, this keeps the progress dialog
-                // from staying on screen.
+                // from staying on screen and says the view could not load.
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 

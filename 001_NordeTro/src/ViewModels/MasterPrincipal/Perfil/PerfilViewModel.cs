@@ -51,6 +51,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Perfil
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                App.MessageError("No se pudo cargar el perfil");
             }
         }
     }

@@ -91,6 +91,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 

@@ -95,11 +95,13 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 
         /// <summary>
-        /// Like the on-demand list, only a link ending exactly in ".gif" opens the GIF page.
+        /// Like the on-demand list, a link ending in ".gif", in any case and before any query string,
+        /// opens the GIF page.
         /// </summary>
         private void OnSelectedEjercicios(PlanEntrenamientoEjercicios SelectedEjercicios)
         {
@@ -112,7 +114,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
                     {
                         App.MasterPageDetail.Detail.Navigation.PushAsync(new ImageEjerciciosPage(SelectedEjercicios), true);
                     }
-                    else if (new string[] { ".gif" }.Contains(Path.GetExtension(SelectedEjercicios.Video)))
+                    else if (new string[] { ".gif" }.Contains(Path.GetExtension(SelectedEjercicios.Video.Split('?')[0]).ToLowerInvariant()))
                     {
                         App.MasterPageDetail.Detail.Navigation.PushAsync(new ImageGifPage(SelectedEjercicios), true);
                     }

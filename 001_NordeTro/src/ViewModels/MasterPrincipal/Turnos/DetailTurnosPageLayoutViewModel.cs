@@ -1101,6 +1101,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 
@@ -1129,8 +1130,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
                 // Only status 200 counts as success. Any other code shows the server's message as
-                // an error and leaves IsEnabled unchanged.
-                if (response.StatusCode == 200)
+                // an error, and no reply a connection error; both leave IsEnabled unchanged.
+                if (response?.StatusCode == 200)
                 {
                     IsEnabled = false;
 
@@ -1138,7 +1139,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
                 }
                 else
-                    App.MessageError(response.Mensaje);
+                    App.MessageError(response?.Mensaje ?? "Verifique su conexion a internet");
 
             }
             catch (Exception)
@@ -1177,7 +1178,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
-                    if (response.StatusCode == 200)
+                    if (response?.StatusCode == 200)
                     {
                         IsEnabled = false;
 
@@ -1185,7 +1186,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
                     }
                     else
-                        App.MessageError(response.Mensaje);
+                        App.MessageError(response?.Mensaje ?? "Verifique su conexion a internet");
 
                 }
                 catch (Exception)
@@ -1223,7 +1224,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
-                    if (response.StatusCode == 200)
+                    if (response?.StatusCode == 200)
                     {
                         IsEnabledLista = false;
 
@@ -1231,7 +1232,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
                     }
                     else
-                        App.MessageError(response.Mensaje);
+                        App.MessageError(response?.Mensaje ?? "Verifique su conexion a internet");
 
                 }
                 catch (Exception)

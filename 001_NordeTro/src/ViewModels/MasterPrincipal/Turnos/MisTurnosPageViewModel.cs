@@ -73,7 +73,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 IsBusy = true;
-                ListReservas = new ObservableCollection<ReservaTurnosModel>();
+                // Filled through its own reference, so an earlier day's load that ends later adds
+                // nothing to the list shown.
+                var lista = ListReservas = new ObservableCollection<ReservaTurnosModel>();
                 ServiceClient ServiceClient = new ServiceClient();
                 DbContext dbContext = new DbContext();
                 var user = dbContext.GetUsuario();
@@ -85,7 +87,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                 {
                     foreach (var element in responde)
                     {
-                        ListReservas.Add(element);
+                        lista.Add(element);
                     }
                 }
                 else
@@ -98,6 +100,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 

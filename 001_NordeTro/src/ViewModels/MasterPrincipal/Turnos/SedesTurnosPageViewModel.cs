@@ -137,6 +137,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
     }

@@ -98,12 +98,13 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 {
                     App.MessageError("No se pudo cargar la vista");
                 }
-                // IsBusy is cleared only on this path. The catch hides the dialog only.
                 IsBusy = false;
             }
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
 

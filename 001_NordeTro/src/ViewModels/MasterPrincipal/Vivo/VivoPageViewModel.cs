@@ -82,8 +82,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 IsBusy = true;
                
                 // A fresh collection replaces the bound one, so the view drops the previous day's
-                // classes even if the request fails.
-                ListReservas = new ObservableCollection<ReservaTurnosModel>();
+                // classes even if the request fails. This load fills only its own collection, so
+                // an earlier day's load that ends later adds nothing to the one shown.
+                var lista = ListReservas = new ObservableCollection<ReservaTurnosModel>();
                 ListReservas.Clear();
                 ServiceClient ServiceClient = new ServiceClient();
                 DbContext dbContext = new DbContext();
@@ -101,7 +102,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                     {
                         foreach (var element in responde)
                         {
-                            ListReservas.Add(element);
+                            lista.Add(element);
                         }
                     }
                 }
@@ -109,13 +110,13 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 {
                     App.MessageError("No existen clases en vivo");
                 }
-                // IsBusy is cleared only on success; after an exception it stays true while the
-                // dialog is hidden.
                 IsBusy = false;
             }
             catch (Exception)
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                IsBusy = false;
+                App.MessageError("No se pudo cargar la vista");
             }
         }
         async void OnTapSelectedReserva(ReservaTurnosModel SelectedReserva)
@@ -132,8 +133,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                     fecha = Date.Date.ToString("yyyy-MM-dd");
                     var ReponseModel = await ServiceClient.GetListAllWithParam<VivoModel>(Configuration.BaseUrl, "pnl/spapp/wsenvivo_x_fecha?client=" + user.Client + "&socio=" + user.IdUser + "&id=" + SelectedReserva.Id + "&fecha=" + fecha);
                     // Only "1" allows joining; any other value shows the server's message and
-                    // nothing is booked.
-                    if (ReponseModel.Habilita == "1")
+                    // nothing is booked. No reply at all is reported as a connection problem.
+                    if (ReponseModel?.Habilita == "1")
                     {
                         // The server's message is the confirmation text; declining leaves the
                         // class unbooked.
@@ -141,7 +142,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                         if (result)
                         {
                             ResponseMessage response = await ServiceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, "pnl/spapp/wsturnero_reserva_x_fecha?client=" + user.Client + "&id=" + SelectedReserva.Id + "&socio=" + user.IdUser + "&fecha=" + fecha + "&tipo_reserva=0");
-                            if (response.StatusCode == 200)
+                            if (response?.StatusCode == 200)
                             {
                                 // A "1" in Canal_Youtube plays the stream in the app; otherwise a
                                 // non-empty Canal is opened as a URI in the browser.
@@ -158,19 +159,21 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                             }
                             else
                             {
-                                App.MessageError(response.Mensaje);
+                                App.MessageError(response?.Mensaje ?? "Verifique su conexion a internet");
                             }
                         }
                     }
                     else
                     {
-                        App.MessageError(ReponseModel.Mensaje);
+                        App.MessageError(ReponseModel?.Mensaje ?? "Verifique su conexion a internet");
                     }
                 }
             }
             catch (Exception)
             {
+                // Reached, for example, by a channel that is missing or is not an address.
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
+                App.MessageError("No se pudo abrir la clase en vivo");
             }
         }
     }
