@@ -31,7 +31,7 @@ namespace NordeTro.Services
                 if (location != null)
                 {
                     // The service's reply is not used.
-                    var resultPuntos = await client.GetListAllWithParam<RegistraUbicacion>(Configuration.BaseUrl, $"pnl/api/ws_geolocalizacion?client={user.Client}&socio={user.IdUser}&lat={location.Latitude.ToString(CultureInfo.InvariantCulture)}&lng={location.Longitude.ToString(CultureInfo.InvariantCulture)}&menu={punto}");
+                    await client.GetListAllWithParam<RegistraUbicacion>(Configuration.BaseUrl, $"pnl/api/ws_geolocalizacion?client={user.Client}&socio={user.IdUser}&lat={location.Latitude.ToString(CultureInfo.InvariantCulture)}&lng={location.Longitude.ToString(CultureInfo.InvariantCulture)}&menu={punto}");
                 }
             }
             catch (FeatureNotSupportedException)

@@ -26,10 +26,9 @@ namespace NordeTro.Services
 
                 // The path is resolved against BaseUrl as a relative URI, so BaseUrl's last
                 // segment is kept only when it ends with '/'.
-                String url = @where;
                 using (HttpClient client = new HttpClient { BaseAddress = new Uri(BaseUrl) })
-                using (HttpResponseMessage response = await client.GetAsync(url))
-                if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                using (HttpResponseMessage response = await client.GetAsync(where))
+                if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var content = await response.Content.ReadAsStringAsync();
                     return JsonConvert.DeserializeObject<T>(content);

@@ -206,8 +206,7 @@ namespace NordeTro.ViewModels.Session
                                 }
                                 else
                                 {
-                                    var messageError = response.Mensaje;
-                                    App.MessageError(messageError);
+                                    App.MessageError(response.Mensaje);
                                 }
                             }
                             else

@@ -74,7 +74,7 @@ namespace NordeTro.ViewModels.Session
                 db.GetUsuario();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 // A null Documento is sent as an empty dni.
-                string url = "pnl/spapp/socio_multisedes?client=CLIENT_ID_PLACEHOLDER&dni=" + Uri.EscapeDataString(Documento ?? string.Empty) + "";
+                string url = "pnl/spapp/socio_multisedes?client=CLIENT_ID_PLACEHOLDER&dni=" + Uri.EscapeDataString(Documento ?? string.Empty);
                 var response = await client.GetListAllWithParam<List<UsuarioModel>>(Configuration.BaseUrl, url);
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // Only a null response shows an error. An empty list leaves the screen empty
@@ -150,7 +150,7 @@ namespace NordeTro.ViewModels.Session
                 var Token = db.GetToken();
                 var plataforma = CrossDeviceInfo.Current;
                 var Pais = DependencyService.Get<IFilePath>().GetLenguages();
-                var response = await client.GetListAllWithParam<int>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_registro_token?" +
+                await client.GetListAllWithParam<int>(Configuration.BaseUrl, string.Format("pnl/spapp/ws_registro_token?" +
                                     "client={0}&socio={1}&player={2}&token={3}&" +
                                     "plataforma={4}&version={5}&pais={6}&versapp={7}&proyectid=PROJECT_ID_PLACEHOLDER&proyectid_version={8}", usuario.Client, usuario.IdUser, Token.PlayerID, Token.Token, plataforma.Platform, plataforma.Version, Pais, plataforma.AppVersion,3));
             }

@@ -72,7 +72,7 @@ namespace NordeTro.ViewModels.Session
                     DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                     // Usuario is sent as the email parameter. Both values are escaped for the
                     // query.
-                    string url = "pnl/spapp/ws_resetpass?client=CLIENT_ID_PLACEHOLDER&email=" + Uri.EscapeDataString(Usuario) + "&dni=" + Uri.EscapeDataString(Documento) + "";                                
+                    string url = "pnl/spapp/ws_resetpass?client=CLIENT_ID_PLACEHOLDER&email=" + Uri.EscapeDataString(Usuario) + "&dni=" + Uri.EscapeDataString(Documento);                                
                     var response = await service.GetListAllWithParam<UsuarioModel>(Configuration.BaseUrl, url);
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                     if (response != null)
@@ -85,8 +85,7 @@ namespace NordeTro.ViewModels.Session
                         }
                         else
                         {                            
-                            var messageError = response.Mensaje;
-                            App.MessageError(messageError);
+                            App.MessageError(response.Mensaje);
                         }
                     }
                     else

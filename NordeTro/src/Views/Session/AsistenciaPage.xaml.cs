@@ -3,7 +3,6 @@ namespace NordeTro.Views.Session
     using NordeTro.ViewModels.Session;
     using Xamarin.Forms;
 
-    using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -157,7 +157,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Contacto
                         // message as a success alert; any other value shows it as an error.
                         if (notifications.StatusCode == 200)
                         {
-                            await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("NordeTro", notifications.Mensaje, "Aceptar");
+                            await Application.Current.MainPage.DisplayAlert("NordeTro", notifications.Mensaje, "Aceptar");
                         }
                         else
                         {

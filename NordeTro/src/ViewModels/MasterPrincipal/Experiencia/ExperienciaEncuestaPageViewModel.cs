@@ -44,7 +44,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
         {
             iDEncuesta = IdEncuesta;
             LoadPicker();
-            EncuestaCommand = new Command(EncuestaCommandExecuted); ;
+            EncuestaCommand = new Command(EncuestaCommandExecuted);
         }
         /// <summary>
         /// Despite its name, this loads from the server. It is started from the constructor without

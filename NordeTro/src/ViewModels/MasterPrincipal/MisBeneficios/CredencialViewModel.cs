@@ -65,7 +65,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
                 if (response != null)
                 {
                     Contratos = response;
-                    this.Contratos.Contrato = response.Contrato;
                     this.Dni = user.DNI;
                     // The literal "default" means there is no member photo, and Imagen then stays
                     // null.

@@ -31,20 +31,20 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public string Titulo
         {
             get { return _titulo; }
-            set { SetProperty(ref (_titulo), value); }
+            set { SetProperty(ref _titulo, value); }
         }
         public string _titulo;
 
         public string Comentario
         {
             get { return comentario; }
-            set { SetProperty(ref (comentario), value); }
+            set { SetProperty(ref comentario, value); }
         }
         private string comentario;
         public bool IsBussy
         {
             get { return isBussy; }
-            set { SetProperty(ref (isBussy), value); }
+            set { SetProperty(ref isBussy, value); }
         }
         private bool isBussy;
         public List<PickerCustom> ListaPicker { get; set; }
@@ -52,7 +52,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public DetailTurnosModel Detail
         {
             get { return detail; }
-            set { SetProperty(ref (detail), value); }
+            set { SetProperty(ref detail, value); }
         }
         private DetailTurnosModel detail;
 
@@ -60,7 +60,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public bool IsEnabled
         {
             get { return isEnabled; }
-            set { SetProperty(ref (isEnabled), value); }
+            set { SetProperty(ref isEnabled, value); }
         }
         private bool isEnabled;
         //--- Visibilidad
@@ -68,7 +68,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public PickerCustom SelectedPicker
         {
             get { return _selectedPicker; }
-            set { SetProperty(ref (_selectedPicker), value); }
+            set { SetProperty(ref _selectedPicker, value); }
         }
         private PickerCustom _selectedPicker;
 

@@ -24,19 +24,19 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public ObservableCollection<ExperienciasModel> ListExperiencia
         {
             get { return listExperiencia; }
-            set { SetProperty(ref (listExperiencia), value); }
+            set { SetProperty(ref listExperiencia, value); }
         }
         private ObservableCollection<ExperienciasModel> listExperiencia;
         public bool IsBussy
         {
             get { return isBussy; }
-            set { SetProperty(ref (isBussy), value); }
+            set { SetProperty(ref isBussy, value); }
         }
         private bool isBussy;
         public ICommand IsBusyCommand { get; set; }
         private string idReserva;
 
-        public System.Windows.Input.ICommand ItemClickCommand
+        public ICommand ItemClickCommand
         {
             get
             {

@@ -46,7 +46,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
             descripcion_concepto = Descripcion_concepto;
             Titulo = $"Clase de {Descripcion_concepto}";
             LoadPicker();
-            EncuestaCommand = new Command(EncuestaCommandExecuted); ;
+            EncuestaCommand = new Command(EncuestaCommandExecuted);
         }
         /// <summary>
         /// This is a fixed scale whose Key is sent as califica. It runs from 1 for "Excelente" to 5

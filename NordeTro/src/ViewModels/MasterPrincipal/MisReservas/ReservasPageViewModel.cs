@@ -23,13 +23,13 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
         public ObservableCollection<HistorialReservaModel> ListhistorialReserva
         {
             get { return listhistorialReserva; }
-            set { SetProperty(ref (listhistorialReserva), value); }
+            set { SetProperty(ref listhistorialReserva, value); }
         }
         private ObservableCollection<HistorialReservaModel> listhistorialReserva;
         public bool IsBussy
         {
             get { return isBussy; }
-            set { SetProperty(ref (isBussy), value); }
+            set { SetProperty(ref isBussy, value); }
         }
         private bool isBussy;
 

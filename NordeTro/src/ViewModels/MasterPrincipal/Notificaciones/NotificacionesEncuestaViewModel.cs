@@ -26,20 +26,20 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
         public string Titulo
         {
             get { return _titulo; }
-            set { SetProperty(ref (_titulo), value); }
+            set { SetProperty(ref _titulo, value); }
         }
         public string _titulo;
 
         public string Comentario
         {
             get { return comentario; }
-            set { SetProperty(ref (comentario), value); }
+            set { SetProperty(ref comentario, value); }
         }
         private string comentario;
         public bool IsBussy
         {
             get { return isBussy; }
-            set { SetProperty(ref (isBussy), value); }
+            set { SetProperty(ref isBussy, value); }
         }
         private bool isBussy;
         public List<PickerCustom> ListaPicker { get; set; }
@@ -47,7 +47,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
         public DetailTurnosModel Detail
         {
             get { return detail; }
-            set { SetProperty(ref (detail), value); }
+            set { SetProperty(ref detail, value); }
         }
         private DetailTurnosModel detail;
 
@@ -55,7 +55,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
         public bool IsEnabled
         {
             get { return isEnabled; }
-            set { SetProperty(ref (isEnabled), value); }
+            set { SetProperty(ref isEnabled, value); }
         }
         private bool isEnabled;
         //--- Visibilidad
@@ -63,7 +63,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
         public PickerCustom SelectedPicker
         {
             get { return _selectedPicker; }
-            set { SetProperty(ref (_selectedPicker), value); }
+            set { SetProperty(ref _selectedPicker, value); }
         }
         private PickerCustom _selectedPicker;
 

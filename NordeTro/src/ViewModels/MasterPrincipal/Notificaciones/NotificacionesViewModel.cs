@@ -24,13 +24,13 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
         public ObservableCollection<NotificacionesModel> ListNotificaciones
         {
             get { return listNotificaciones; }
-            set { SetProperty(ref (listNotificaciones), value); }
+            set { SetProperty(ref listNotificaciones, value); }
         }
         private ObservableCollection<NotificacionesModel> listNotificaciones;
         public bool IsBussy
         {
             get { return isBussy; }
-            set { SetProperty(ref (isBussy), value); }
+            set { SetProperty(ref isBussy, value); }
         }
         private bool isBussy;
 

@@ -28,7 +28,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         public bool IsBusy
         {
             get { return isBusy; }
-            set { SetProperty(ref (isBusy), value); }
+            set { SetProperty(ref isBusy, value); }
         }
         private bool isBusy;
         #endregion
@@ -49,7 +49,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         public ObservableCollection<ListaClasesModel> ListEjercicios
         {
             get { return listEjercicios; }
-            set { SetProperty(ref (listEjercicios), value); }
+            set { SetProperty(ref listEjercicios, value); }
         }
         private ObservableCollection<ListaClasesModel> listEjercicios;
 
@@ -108,7 +108,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
                      }
                     else
                     {
-                        NordeTro.App.MessageError("No hay datos");
+                        App.MessageError("No hay datos");
                     }
                 }
                 else

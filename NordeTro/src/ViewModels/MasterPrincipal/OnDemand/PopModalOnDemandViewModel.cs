@@ -11,7 +11,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         public ListaClasesModel Plan
         {
             get { return planejerccios; }
-            set { SetProperty(ref (planejerccios), value); }
+            set { SetProperty(ref planejerccios, value); }
         }
         private ListaClasesModel planejerccios;
         #endregion
@@ -27,9 +27,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
             {
                 this.Plan = new ListaClasesModel();
                 this.Plan = plan;
-                var Small = NordeTro.App.Alto / 3;
+                var Small = App.Alto / 3;
                 var Large = Small + Small;
-                this.Plan.Ancho = NordeTro.App.Ancho;
+                this.Plan.Ancho = App.Ancho;
                 this.Plan.Alto = Large;
             }
             catch (Exception)

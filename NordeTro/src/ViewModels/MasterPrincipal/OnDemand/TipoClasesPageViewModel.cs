@@ -25,7 +25,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         public bool IsBusy
         {
             get { return isBusy; }
-            set { SetProperty(ref (isBusy), value); }
+            set { SetProperty(ref isBusy, value); }
         }
         private bool isBusy;
         public ICommand IsBusyCommand { get; set; }
@@ -33,14 +33,14 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         public ObservableCollection<OnDemandClasesModel> ListReservas
         {
             get { return listReservas; }
-            set { SetProperty(ref (listReservas), value); }
+            set { SetProperty(ref listReservas, value); }
         }
         private ObservableCollection<OnDemandClasesModel> listReservas;
 
         public UsuarioModel User
         {
             get { return user; }
-            set { SetProperty(ref (user), value); }
+            set { SetProperty(ref user, value); }
         }
         private UsuarioModel user;
         /// <summary>
@@ -54,7 +54,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
             set { _position = value; OnPropertyChanged("Position"); }
         }
 
-        public System.Windows.Input.ICommand ItemClickCommand
+        public ICommand ItemClickCommand
         {
             get
             {

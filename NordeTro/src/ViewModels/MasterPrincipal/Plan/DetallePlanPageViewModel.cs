@@ -24,7 +24,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         public bool IsBusy
         {
             get { return isBusy; }
-            set { SetProperty(ref (isBusy), value); }
+            set { SetProperty(ref isBusy, value); }
         }
         private bool isBusy;
         public ICommand IsBusyCommand { get; set; }
@@ -32,7 +32,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         public ObservableCollection<SubPlanEntrenamiento> ListSubPlan
         {
             get { return listSubPlan; }
-            set { SetProperty(ref (listSubPlan), value); }
+            set { SetProperty(ref listSubPlan, value); }
         }
         private ObservableCollection<SubPlanEntrenamiento> listSubPlan;
 

@@ -24,7 +24,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         public bool IsBusy
         {
             get { return isBusy; }
-            set { SetProperty(ref (isBusy), value); }
+            set { SetProperty(ref isBusy, value); }
         }
         private bool isBusy;
         public ICommand IsBusyCommand { get; set; }
@@ -32,7 +32,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         public ObservableCollection<PlanEntrenamiento> ListPlanes
         {
             get { return listPlanes; }
-            set { SetProperty(ref (listPlanes), value); }
+            set { SetProperty(ref listPlanes, value); }
         }
         private ObservableCollection<PlanEntrenamiento> listPlanes;
 

@@ -28,7 +28,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         public bool IsBusy
         {
             get { return isBusy; }
-            set { SetProperty(ref (isBusy), value); }
+            set { SetProperty(ref isBusy, value); }
         }
         private bool isBusy;
         public ICommand IsBusyCommand { get; set; }
@@ -36,7 +36,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         public ObservableCollection<PlanEntrenamientoEjercicios> ListEjercicios
         {
             get { return listEjercicios; }
-            set { SetProperty(ref (listEjercicios), value); }
+            set { SetProperty(ref listEjercicios, value); }
         }
         private ObservableCollection<PlanEntrenamientoEjercicios> listEjercicios;
 

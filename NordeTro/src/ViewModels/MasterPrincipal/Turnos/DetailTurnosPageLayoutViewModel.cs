@@ -524,7 +524,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                 DbContext dbContext = new DbContext();
                 UsuarioModel user = dbContext.GetUsuario();
 
-                Services.ServiceClient client = new Services.ServiceClient();
+                ServiceClient client = new ServiceClient();
                 List<DetailTurnosModel> lstDetailGet = await client.GetListAllWithParam<List<DetailTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_detalle_x_fecha?client=" + user.Client + "&id=" + Id + "&fecha=" + TurnoFecha);
 
                 // A null or empty result leaves IsEnabled and every visibility flag as they were,
@@ -1124,7 +1124,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                 DbContext dbContext = new DbContext();
                 UsuarioModel user = dbContext.GetUsuario();
 
-                Services.ServiceClient client = new Services.ServiceClient();
+                ServiceClient client = new ServiceClient();
                 ResponseMessage response = await client.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, "pnl/spapp/wsturnero_reserva_x_fecha?client=" + user.Client + "&id=" + IDDetail + "&socio=" + user.IdUser + "&fecha="+ TurnoFecha + "&tipo_reserva=0");
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
@@ -1173,7 +1173,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                     DbContext dbContext = new DbContext();
                     UsuarioModel user = dbContext.GetUsuario();
 
-                    Services.ServiceClient client = new Services.ServiceClient();
+                    ServiceClient client = new ServiceClient();
                     ResponseMessage response = await client.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, "pnl/spapp/wsturnero_reserva_x_fecha?client=" + user.Client + "&id=" + IDDetail + "&socio=" + user.IdUser + "&fecha=" + TurnoFecha + "&tipo_reserva=0" + "&sector="+ cd.Substring(0, 1) +"&ubicacion="+cd.Substring(2));
 
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();
@@ -1219,7 +1219,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                     DbContext dbContext = new DbContext();
                     UsuarioModel user = dbContext.GetUsuario();
 
-                    Services.ServiceClient client = new Services.ServiceClient();
+                    ServiceClient client = new ServiceClient();
                     ResponseModel response = await client.GetListAllWithParam<ResponseModel>(Configuration.BaseUrl, "pnl/spapp/wsturnero_reserva_x_fecha?client=" + user.Client + "&id=" + IDDetail + "&socio=" + user.IdUser + "&fecha=" + TurnoFecha + "&tipo_reserva=1");
 
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();

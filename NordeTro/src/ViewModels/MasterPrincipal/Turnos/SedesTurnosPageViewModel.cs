@@ -123,7 +123,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                         {
                             // Each logo is converted before its item is added, so a row never
                             // appears without its image data.
-                            item.ImageConvert = Helpers.ImageConvert.ConvertToBase(item.Sede_logo);
+                            item.ImageConvert = ImageConvert.ConvertToBase(item.Sede_logo);
                             ListReservas.Add(item);
                         }
                     }

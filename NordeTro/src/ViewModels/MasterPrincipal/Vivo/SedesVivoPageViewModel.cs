@@ -76,7 +76,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
 
                 // The client comes from the stored user, so a user must have been saved at login
                 // first.
-                string url = "pnl/spapp/wsturnero_sedes?client=" + user.Client + "";
+                string url = "pnl/spapp/wsturnero_sedes?client=" + user.Client;
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
                 var response = await service.GetListAllWithParam<List<SedesTurnosModel>>(Configuration.BaseUrl, url);
