@@ -95,7 +95,7 @@ namespace NordeTro.ViewModels.Session
         }
 
         /// <summary>
-        /// LoadTurnos is async void and not awaited, so the constructor returns before ListaPicker
+        /// LoadSedes is async void and not awaited, so the constructor returns before ListaPicker
         /// is filled. The commands are assigned right after it starts.
         /// </summary>
         public AsistenciaPageViewModel()
@@ -104,7 +104,7 @@ namespace NordeTro.ViewModels.Session
             IsEmail = false;
             IsTelefono = false;
             IsPicker = false;
-            LoadTurnos();
+            LoadSedes();
             EnviarCommand = new Command(EnviarCommandExecuted);
             CancelarCommand = new Command(CancelarCommandExecuted);
         }
@@ -115,7 +115,7 @@ namespace NordeTro.ViewModels.Session
         /// empty list. Any exception only hides the dialog and clears IsBusy, and no message is
         /// shown.
         /// </summary>
-        private async void LoadTurnos()
+        private async void LoadSedes()
         {
             try
             {

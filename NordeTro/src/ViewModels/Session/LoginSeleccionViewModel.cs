@@ -41,8 +41,8 @@ namespace NordeTro.ViewModels.Session
         public LoginSeleccionViewModel(string Documento, bool IsToggle)
         {
             isToggle = IsToggle;
-            LoadTurnos(Documento);
-            IsBusyCommand = new Command(() => LoadTurnos(Documento));
+            LoadUsuarios(Documento);
+            IsBusyCommand = new Command(() => LoadUsuarios(Documento));
         }
         public ICommand IsBusyCommand { get; set; }
         /// <summary>
@@ -56,11 +56,11 @@ namespace NordeTro.ViewModels.Session
                 return new Command((item) =>
                 {
                     var d = item as UsuarioModel;
-                    OnTapSelectedReserva(d);
+                    OnTapSelectedUsuario(d);
                 });
             }
         }
-        private async void LoadTurnos(string Documento)
+        private async void LoadUsuarios(string Documento)
         {
             try
             {
@@ -105,17 +105,17 @@ namespace NordeTro.ViewModels.Session
         }
 
         /// <summary>
-        /// Insert must run before GetToken, because GetToken reads the user back from the local
-        /// database. GetToken is not awaited, so the main page opens before registration finishes.
+        /// Insert must run before RegistrarToken, because RegistrarToken reads the user back from the local
+        /// database. RegistrarToken is not awaited, so the main page opens before registration finishes.
         /// </summary>
-        void OnTapSelectedReserva(UsuarioModel SelectedReserva)
+        void OnTapSelectedUsuario(UsuarioModel SelectedUsuario)
         {
             try
             {
-                if (SelectedReserva != null)
+                if (SelectedUsuario != null)
                 {
-                    Insert(SelectedReserva, isToggle);
-                    GetToken();
+                    Insert(SelectedUsuario, isToggle);
+                    RegistrarToken();
                     Application.Current.MainPage = new MasterPage();
                 }
             }
@@ -140,7 +140,7 @@ namespace NordeTro.ViewModels.Session
         /// Sends the stored user and push token with device data. The response is not read. Any
         /// failure, such as a missing stored user or token, is swallowed so login continues.
         /// </summary>
-        async void GetToken()
+        async void RegistrarToken()
         {
             try
             {

@@ -83,11 +83,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Contacto
         {
             IsMotivo = false;
             IsPicker = false;
-            LoadTurnos();
+            LoadAreas();
             EnviarCommand = new Command(EnviarCommandExecuted);
         }
 
-        async void LoadTurnos()
+        async void LoadAreas()
         {
             try
             {

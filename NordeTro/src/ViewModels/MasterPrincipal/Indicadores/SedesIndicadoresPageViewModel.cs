@@ -30,14 +30,14 @@ namespace NordeTro.ViewModels.MasterPrincipal.Indicadores
         #endregion
         #region CONSTRUCTOR
         /// <summary>
-        /// Both calls start without awaiting and run side by side. IsBusyCommand reuses LoadTurnos,
+        /// Both calls start without awaiting and run side by side. IsBusyCommand reuses LoadSedes,
         /// so the command reloads the list exactly as the first load does.
         /// </summary>
         public SedesIndicadoresPageViewModel()
         {
             RegistrarUbicacion();
-            LoadTurnos();
-            IsBusyCommand = new Command(LoadTurnos);
+            LoadSedes();
+            IsBusyCommand = new Command(LoadSedes);
         }
         #endregion
         #region METODOS
@@ -49,7 +49,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Indicadores
             GeoLocalizacion geoLocalizacion = new GeoLocalizacion();
             await geoLocalizacion.Localizacion("3");
         }
-        async void LoadTurnos()
+        async void LoadSedes()
         {
             try
             {
@@ -94,15 +94,15 @@ namespace NordeTro.ViewModels.MasterPrincipal.Indicadores
             }
 
         }
-        void OnTapSelectedReserva(SedesTurnosModel SelectedReserva)
+        void OnTapSelectedSede(SedesTurnosModel SelectedSede)
         {
             try
             {
-                if (SelectedReserva != null)
+                if (SelectedSede != null)
                 {
                     // Closes the side menu before pushing the tapped branch's schedule.
                     App.MasterPageDetail.IsPresented = false;
-                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisTurnosPage(SelectedReserva.Sede));
+                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisTurnosPage(SelectedSede.Sede));
                 }
             }
             catch (Exception)
@@ -123,7 +123,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Indicadores
                     (item) =>
                     {
                         var data = item as SedesTurnosModel;
-                        this.OnTapSelectedReserva(data);
+                        this.OnTapSelectedSede(data);
                     });
             }
         }

@@ -61,7 +61,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
                 return new Command((item) =>
                 {
                     var Item = item as OnDemandClasesModel;
-                    OnTapSelectedReserva(Item);
+                    OnTapSelectedClase(Item);
                 });
             }
         }
@@ -72,13 +72,13 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         /// </summary>
         public TipoClasesPageViewModel()
         {
-            LoadTurnos();
+            LoadClases();
 
-            IsBusyCommand = new Command(LoadTurnos);
+            IsBusyCommand = new Command(LoadClases);
         }
 
         #region Methods
-        private async void LoadTurnos()
+        private async void LoadClases()
         {
             try
             {
@@ -134,16 +134,16 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
             }
         }
 
-        private void OnTapSelectedReserva(OnDemandClasesModel SelectedReserva)
+        private void OnTapSelectedClase(OnDemandClasesModel SelectedClase)
         {
             try
             {
-                if (SelectedReserva != null)
+                if (SelectedClase != null)
                 {
                     App.MasterPageDetail.IsPresented = false;
 
                     // The class Id becomes the clase parameter of the exercise list request.
-                    App.MasterPageDetail.Detail.Navigation.PushAsync(new ListaClasesPage(SelectedReserva.Id));
+                    App.MasterPageDetail.Detail.Navigation.PushAsync(new ListaClasesPage(SelectedClase.Id));
                 }
 
             }

@@ -45,11 +45,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
         public SedesTurnosPageViewModel()
         {
             RegistrarUbicacion();
-            LoadTurnos();
+            LoadSedes();
 
             // Reruns the same load. Each run starts from a new collection, so repeated runs do not
             // duplicate locations.
-            IsBusyCommand = new Command(LoadTurnos);
+            IsBusyCommand = new Command(LoadSedes);
         }
 
         public ICommand IsBusyCommand { get; set; }
@@ -64,8 +64,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             {
                 return new Command(item =>
                 {
-                    var SelectedReserva = item as SedesTurnosModel;
-                    OnTapSelectedReserva(SelectedReserva);
+                    var SelectedSede = item as SedesTurnosModel;
+                    OnTapSelectedSede(SelectedSede);
                 });
             }
         }
@@ -77,16 +77,16 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             await geo.Localizacion("3");
         }
 
-        void OnTapSelectedReserva(SedesTurnosModel SelectedReserva)
+        void OnTapSelectedSede(SedesTurnosModel SelectedSede)
         {
             try
             {
-                if (SelectedReserva != null)
+                if (SelectedSede != null)
                 {
                     // Closes the side menu before pushing the location's bookings onto the detail
                     // navigation stack.
                     App.MasterPageDetail.IsPresented = false;
-                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisTurnosPage(SelectedReserva.Sede));
+                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisTurnosPage(SelectedSede.Sede));
                 }
             }
             catch (Exception ex)
@@ -94,7 +94,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             }
         }
 
-        private async void LoadTurnos()
+        private async void LoadSedes()
         {
             try
             {

@@ -35,14 +35,14 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
         }
 
         /// <summary>
-        /// LoadTurnos runs on construction and again through IsBusyCommand. Each run replaces the
+        /// LoadSedes runs on construction and again through IsBusyCommand. Each run replaces the
         /// collection.
         /// </summary>
         public SedesVivoPageViewModel()
         {
             RegistrarUbicacion();
-            LoadTurnos();
-            IsBusyCommand = new Command(LoadTurnos);
+            LoadSedes();
+            IsBusyCommand = new Command(LoadSedes);
         }
         public ICommand IsBusyCommand { get; set; }
         public ICommand ItemClickCommand
@@ -52,7 +52,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 return new Command((item) =>
                 {
                     var d = item as SedesTurnosModel;
-                    OnTapSelectedReserva(d);
+                    OnTapSelectedSede(d);
                 });
             }
         }
@@ -63,7 +63,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
             await geo.Localizacion("3");
         }
 
-        private async void LoadTurnos()
+        private async void LoadSedes()
         {
             try
             {
@@ -108,16 +108,16 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
             }
         }
 
-        void OnTapSelectedReserva(SedesTurnosModel SelectedReserva)
+        void OnTapSelectedSede(SedesTurnosModel SelectedSede)
         {
             try
             {
-                if (SelectedReserva != null)
+                if (SelectedSede != null)
                 {                    
                     // The menu pane is closed before the branch page is pushed on the detail
                     // navigation.
                     App.MasterPageDetail.IsPresented = false;
-                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisVivoPage(SelectedReserva.Sede));                        
+                    App.MasterPageDetail.Detail.Navigation.PushAsync(new MisVivoPage(SelectedSede.Sede));                        
                 }
             }
             catch (Exception)
