@@ -125,16 +125,16 @@ namespace NordeTro.ViewModels.Session
                 db.GetUsuario();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
-                var responseturnos = await client.GetListAllWithParam<List<SedesTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_sedes?client=SUPPORT_CLIENT_ID_PLACEHOLDER");
+                var sedes = await client.GetListAllWithParam<List<SedesTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_sedes?client=SUPPORT_CLIENT_ID_PLACEHOLDER");
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBusy = false;
                 ListaPicker = new List<PickerCustom>();
-                if (responseturnos != null)
+                if (sedes != null)
                 {
-                    if (responseturnos.Count > 0)
+                    if (sedes.Count > 0)
                     {
-                        foreach (var d in responseturnos)
+                        foreach (var d in sedes)
                         {
                             // Sede must be numeric text for int.Parse. A non-numeric value throws
                             // and goes to the catch.

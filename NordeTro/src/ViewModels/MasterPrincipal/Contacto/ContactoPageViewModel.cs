@@ -96,7 +96,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Contacto
                 NordeTro.DbLocal.DbContext dbContext = new NordeTro.DbLocal.DbContext();
                 UsuarioModel usuario = dbContext.GetUsuario();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
-                List<ContactoModel> HistorialReservaResult = await client.GetListAllWithParam<List<ContactoModel>>(Configuration.BaseUrl, 
+                List<ContactoModel> areas = await client.GetListAllWithParam<List<ContactoModel>>(Configuration.BaseUrl, 
                     $"pnl/spapp/ws_areas_organizacion?client={usuario.Client}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBusy = false;
@@ -104,9 +104,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Contacto
                 // Created before the check so the picker gets an empty list, not null, when the
                 // service returns nothing.
                 ListaPicker = new List<PickerCustom>();
-                if (HistorialReservaResult != null && HistorialReservaResult.Count > 0)
+                if (areas != null && areas.Count > 0)
                 {
-                    foreach (var item in HistorialReservaResult)
+                    foreach (var item in areas)
                     {
                         PickerCustom pick = new PickerCustom();
                         // Area ids arrive as strings and must parse as int. Otherwise the catch
@@ -147,21 +147,21 @@ namespace NordeTro.ViewModels.MasterPrincipal.Contacto
                     // spaces, '&' or '=' in them cannot split the query.
                     string WHERE = $"pnl/spapp/ws_asistencia_menu?client={usuario.Client}&socio={usuario.IdUser}&sector={SelectedPicker.Key}&sector_nombre={Uri.EscapeDataString(SelectedPicker.Value ?? string.Empty)}&comentarios={Uri.EscapeDataString(Motivo)}";
 
-                    ResponseMessage notifications = await client.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, WHERE);
+                    ResponseMessage response = await client.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, WHERE);
                     DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                     // Null means the request failed, got a status other than 200, or its body
                     // could not be parsed.
-                    if (notifications != null)
+                    if (response != null)
                     {
                         // The service reports its own status in the body. Only 200 shows its
                         // message as a success alert; any other value shows it as an error.
-                        if (notifications.StatusCode == 200)
+                        if (response.StatusCode == 200)
                         {
-                            await Application.Current.MainPage.DisplayAlert("NordeTro", notifications.Mensaje, "Aceptar");
+                            await Application.Current.MainPage.DisplayAlert("NordeTro", response.Mensaje, "Aceptar");
                         }
                         else
                         {
-                            App.MessageError(notifications.Mensaje);
+                            App.MessageError(response.Mensaje);
                         }
                     }
                     else

@@ -59,16 +59,16 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                 DbContext db = new DbContext();
                 UsuarioModel user = db.GetUsuario();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
-                var resultpackage = await serviceClient.GetListAllWithParam<List<ExperienciasEncuestaModel>>(Configuration.BaseUrl,
+                var respuestas = await serviceClient.GetListAllWithParam<List<ExperienciasEncuestaModel>>(Configuration.BaseUrl,
                 $"pnl/spapp/ws_encuestas_respuestas?client={user.Client}&encuesta={iDEncuesta}");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 IsBussy = false;
                 ListaPicker = new List<PickerCustom>();
                 // An empty result leaves the picker with no options; a null one says the view could
                 // not load.
-                if (resultpackage != null && resultpackage.Count > 0)
+                if (respuestas != null && respuestas.Count > 0)
                 {
-                    foreach (var item in resultpackage)
+                    foreach (var item in respuestas)
                     {
                         // The title is overwritten on every item, so the last item's Titulo is the
                         // one shown.
@@ -83,7 +83,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                             });
                     }
                 }
-                else if (resultpackage == null)
+                else if (respuestas == null)
                 {
                     App.MessageError("No se pudo cargar la vista");
                 }

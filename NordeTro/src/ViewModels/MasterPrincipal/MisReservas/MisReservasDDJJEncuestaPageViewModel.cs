@@ -115,16 +115,16 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
 
                 if (ListEncuesta != null && ListEncuesta.Count > 0)
                 {
-                    foreach (var list in ListEncuesta)
+                    foreach (var item in ListEncuesta)
                     {
                         // Every row carries the title, so the last row's title is kept.
-                        Titulo = list.Titulo;
+                        Titulo = item.Titulo;
                         // A non-numeric Idrespuesta throws. The catch then skips
                         // OnPropertyChanged and says the view could not load.
                         ListaPicker.Add(new PickerCustom
                         {
-                            Key = int.Parse(list.Idrespuesta),
-                            Value = list.Respuesta
+                            Key = int.Parse(item.Idrespuesta),
+                            Value = item.Respuesta
                         });
                     }
                 }

@@ -88,20 +88,20 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 // could not load.
                 if (ListExp != null && ListExp.Count > 0)
                 {
-                    foreach (var list in ListExp)
+                    foreach (var item in ListExp)
                     {
                         // Only YaVoto "1" shows the already-answered marker. Any other value, null
                         // included, hides it.
-                        if (list.YaVoto == "1")
+                        if (item.YaVoto == "1")
                         {
-                            list.IsVisible = true;
+                            item.IsVisible = true;
                         }
                         else
                         {
-                            list.IsVisible = false;
+                            item.IsVisible = false;
                         }
 
-                        ListExperiencia.Add(list);
+                        ListExperiencia.Add(item);
                     }
                 }
                 else if (ListExp == null)

@@ -65,15 +65,15 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
 
                 if (ListReservas != null)
                 {
-                    foreach (var list in ListReservas)
+                    foreach (var item in ListReservas)
                     {
                         // Page-wide flags, overwritten on each pass like the notifications' one:
                         // after the loop they follow the last booking.
-                        btnEncuestaIsEnabled = list.Hab_encuesta == "1" && list.YaCalifico != "1";
-                        btnDDJJIsEnabled = list.DDJJ_digital == "1";
-                        imgCancelarIsVisible = list.Estado == "1";
+                        btnEncuestaIsEnabled = item.Hab_encuesta == "1" && item.YaCalifico != "1";
+                        btnDDJJIsEnabled = item.DDJJ_digital == "1";
+                        imgCancelarIsVisible = item.Estado == "1";
 
-                        ListhistorialReserva.Add(list);
+                        ListhistorialReserva.Add(item);
                     }
                 }
                 else

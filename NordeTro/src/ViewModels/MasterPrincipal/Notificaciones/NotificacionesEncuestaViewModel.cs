@@ -106,17 +106,17 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
 
                 if (ListEncuesta != null && ListEncuesta.Count > 0)
                 {
-                    foreach (var list in ListEncuesta)
+                    foreach (var item in ListEncuesta)
                     {
                         // Every row carries the survey title; the title of the last row is the one
                         // kept.
-                        Titulo = list.Titulo;
+                        Titulo = item.Titulo;
                         // int.Parse throws on a non-numeric Idrespuesta. The catch then skips the
                         // OnPropertyChanged below and says the view could not load.
                         ListaPicker.Add(new PickerCustom
                         {
-                            Key = int.Parse(list.Idrespuesta),
-                            Value = list.Respuesta
+                            Key = int.Parse(item.Idrespuesta),
+                            Value = item.Respuesta
                         });
                     }
                 }

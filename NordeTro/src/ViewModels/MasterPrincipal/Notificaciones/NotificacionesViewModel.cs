@@ -82,11 +82,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
 
                 if (ListNotifi != null && ListNotifi.Count > 0)
                 {
-                    foreach (var list in ListNotifi)
+                    foreach (var item in ListNotifi)
                     {
                         // One flag for the whole page, overwritten on each pass. After the loop it
                         // reflects only the last notification's Responde.
-                        if (list.Responde == "1")
+                        if (item.Responde == "1")
                         {
                             btnEncuestaIsEnabled = true;
                         }
@@ -95,7 +95,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
                             btnEncuestaIsEnabled = false;
                         }
 
-                        ListNotificaciones.Add(list);
+                        ListNotificaciones.Add(item);
                     }
                 }
             }

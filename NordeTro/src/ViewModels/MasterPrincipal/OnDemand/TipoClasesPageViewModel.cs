@@ -98,18 +98,18 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
                 User.ImageLogoConvert = ImageConvert.ConvertToBase(User.OnDemandLogo);
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
-                var variableResult  = await _serviceClient.GetListAllWithParam<List<OnDemandClasesModel>>(Configuration.BaseUrl, "pnl/spapp/ws_ondemand_clases?client=" + User.Client);
+                var clases  = await _serviceClient.GetListAllWithParam<List<OnDemandClasesModel>>(Configuration.BaseUrl, "pnl/spapp/ws_ondemand_clases?client=" + User.Client);
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
 
                 // An empty list shows nothing and gives no message. Only a null result reports
                 // that the view could not load.
-                if (variableResult != null)
+                if (clases != null)
                 {
 
-                    if (variableResult.Count > 0)
+                    if (clases.Count > 0)
                     {
-                        foreach (var item in variableResult)
+                        foreach (var item in clases)
                         {
                             item.ImageConvert = ImageConvert.ConvertToBase(item.Photo);
                    

@@ -23,9 +23,9 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
 
                 // The height is two thirds of the screen height, using integer division. For
                 // example, 800 gives 266, so the height is 532.
-                int AnchoModal = App.Alto / 3; 
+                int tercio = App.Alto / 3; 
 
-                var Alto = AnchoModal + AnchoModal;
+                var Alto = tercio + tercio;
 
                 // The popup spans the full screen width.
                 Plan.Ancho = App.Ancho;

@@ -33,7 +33,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             }
         }
         public DateTime StartDate { get; set; }
-        private string ISede;
+        private string sede;
         private DateTime _date;
         private bool isBusy;
         public bool IsBusy
@@ -50,7 +50,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
 
         public MisTurnosPageViewModel(string Sede)
         {
-            ISede = Sede;
+            sede = Sede;
             StartDate = DateTime.Now;
             IsBusyCommand = new Command(LoadTurnos);
         }
@@ -81,7 +81,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                 var user = dbContext.GetUsuario();
                 // The server expects the day as yyyy-MM-dd; the time part of Date is dropped.
                 fecha = Date.Date.ToString("yyyy-MM-dd");
-                var responde = await ServiceClient.GetListAllWithParam<List<ReservaTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_socio_x_fecha?client=" + user.Client + "&sede=" + ISede + "&socio=" + user.IdUser + "&fecha=" + fecha + "&vivo=0");
+                var responde = await ServiceClient.GetListAllWithParam<List<ReservaTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_socio_x_fecha?client=" + user.Client + "&sede=" + sede + "&socio=" + user.IdUser + "&fecha=" + fecha + "&vivo=0");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 if (responde != null)
                 {

@@ -30,10 +30,10 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 Plan = plan;
                 // Integer division gives two thirds rounded down per third. For example, Alto 800
                 // gives 266, so the height is 532.
-                int anf = App.Alto / 3;
-                int Anchof = anf + anf;
+                int tercio = App.Alto / 3;
+                int alto = tercio + tercio;
                 Plan.Ancho = App.Ancho;
-                Plan.Alto = Anchof;
+                Plan.Alto = alto;
 
             }
             catch (Exception)

@@ -35,7 +35,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
             }
         }
         public DateTime StartDate { get; set; }
-        private string ISede;
+        private string sede;
         private DateTime _date;
         private bool isBusy;
         public bool IsBusy
@@ -58,7 +58,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
 
         public VivoPageViewModel(string Sede)
         {
-            ISede = Sede;
+            sede = Sede;
             StartDate = DateTime.Now;
             IsBusyCommand = new Command(LoadTurnos);
         }
@@ -92,7 +92,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 // The server expects the day as yyyy-MM-dd; the time part of Date is discarded,
                 // e.g. 3 March 2021 18:40 becomes "2021-03-03".
                 fecha = Date.Date.ToString("yyyy-MM-dd");
-                var responde = await ServiceClient.GetListAllWithParam<List<ReservaTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_socio_x_fecha?client=" + user.Client + "&sede=" + ISede + "&socio=" + user.IdUser + "&fecha=" + fecha + "&vivo=1");
+                var responde = await ServiceClient.GetListAllWithParam<List<ReservaTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_socio_x_fecha?client=" + user.Client + "&sede=" + sede + "&socio=" + user.IdUser + "&fecha=" + fecha + "&vivo=1");
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
                 // A null response shows an error, while an empty list leaves the view empty
                 // without a message.
