@@ -139,8 +139,8 @@ public static class Endpoints
         {
             var m = s.Club(q("client"))?.members.Find(x => x.dni == q("socio"));
             if (m == null) return NF();
-            var k = m.contract ?? new Contract { contrato = "", actividad = "", vigencia_contrato = "", total_clases = "", asistencias = "", ultima_clase = "" };
-            return Ok(new { k.contrato, m.nombre, m.nrosocio, m.categoria, m.photo, m.vigenciah, k.actividad, k.vigencia_contrato, k.total_clases, k.asistencias, k.ultima_clase });
+            var contract = m.contract ?? new Contract { contrato = "", actividad = "", vigencia_contrato = "", total_clases = "", asistencias = "", ultima_clase = "" };
+            return Ok(new { contract.contrato, m.nombre, m.nrosocio, m.categoria, m.photo, m.vigenciah, contract.actividad, contract.vigencia_contrato, contract.total_clases, contract.asistencias, contract.ultima_clase });
         });
 
         Get(P + "ws_perfil", q => s.Find(q("client"), q("socio")).Item2 is { } m ? Ok(new

@@ -252,7 +252,7 @@ namespace PhoneHost
                     }
                     return;
             }
-            foreach (var child in ((IElementController)e).LogicalChildren.ToList()) Walk(child, sb, indent);
+            foreach (var child in e.LogicalChildren.ToList()) Walk(child, sb, indent);
         }
 
         static void Line(StringBuilder sb, string indent, string kind, string text)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -87,7 +86,7 @@ namespace NordeTro.Tests
         protected static IEnumerable<Element> Tree(Element root)
         {
             yield return root;
-            foreach (var child in ((IElementController)root).LogicalChildren.ToList())
+            foreach (var child in root.LogicalChildren.ToList())
                 foreach (var e in Tree(child))
                     yield return e;
         }
@@ -102,18 +101,18 @@ namespace NordeTro.Tests
         /// <summary>Presses the visible button with this text; a disabled one does nothing.</summary>
         protected static void Press(string text, Element root = null)
         {
-            ((IButtonController)Find<Button>(b => b.Text == text && b.IsVisible, root)).SendClicked();
+            Find<Button>(b => b.Text == text && b.IsVisible, root).SendClicked();
             Phone.WaitIdle();
         }
 
         protected static List<T> Items<T>(Element root = null) =>
-            ((IEnumerable)Find<CustomListView>(null, root).ItemsSource ?? new T[0]).Cast<T>().ToList();
+            (Find<CustomListView>(null, root).ItemsSource ?? new T[0]).Cast<T>().ToList();
 
         /// <summary>Taps the first list item that matches, as the list view reports a tapped row.</summary>
         protected static void Tap<T>(Func<T, bool> match, Element root = null)
         {
             var list = Find<CustomListView>(null, root);
-            var items = ((IEnumerable)list.ItemsSource).Cast<object>().ToList();
+            var items = list.ItemsSource.Cast<object>().ToList();
             int index = items.FindIndex(i => i is T item && match(item));
             Assert.True(index >= 0, $"no {typeof(T).Name} to tap among {items.Count}");
             list.NotifyRowTapped(index, list.TemplatedItems[index]);

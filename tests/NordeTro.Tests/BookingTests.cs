@@ -49,7 +49,7 @@ namespace NordeTro.Tests
 
         static void PressSpot(int n)
         {
-            ((IButtonController)Spot(n)).SendClicked();
+            Spot(n).SendClicked();
             Phone.WaitIdle();
         }
 

@@ -27,7 +27,7 @@ namespace NordeTro.Tests
             ((IMenuItemController)Screen.ToolbarItems.Single()).Activate();
             Assert.IsType<CredencialPage>(Screen);
             Until(() => Text.Contains("Label: Lucía Fernández") && Screen.BackgroundColor != Color.Default, "the credential");
-            Assert.Contains("Label: 30111222", Text);
+            Assert.Contains("Label: " + Dni, Text);
             Assert.Contains("Label: 31/12/2027", Text);
             Assert.Equal(Color.FromHex("#C81E28"), Screen.BackgroundColor);
             Assert.NotNull(Find<Image>(i => i.Source != null));

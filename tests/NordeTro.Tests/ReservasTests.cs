@@ -18,8 +18,8 @@ namespace NordeTro.Tests
         static void PressInRow<T>(Func<T, bool> match, string text)
         {
             var list = Find<CustomListView>();
-            int index = ((IEnumerable)list.ItemsSource).Cast<object>().ToList().FindIndex(i => i is T item && match(item));
-            ((IButtonController)Find<Button>(b => b.Text == text && b.IsVisible, list.TemplatedItems[index])).SendClicked();
+            int index = list.ItemsSource.Cast<object>().ToList().FindIndex(i => i is T item && match(item));
+            Find<Button>(b => b.Text == text && b.IsVisible, list.TemplatedItems[index]).SendClicked();
             Phone.WaitIdle();
         }
 
