@@ -583,6 +583,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
                         IsEnabledLista = false;
                         Detail = DetailClienteGet;
 
+                        // Every spot is hidden first, so one that is no longer free since the last
+                        // load does not stay shown.
+                        for (int n = 1; n <= 60; n++)
+                            GetType().GetProperty("IsVisible" + n).SetValue(this, false);
+
                         if (lstSalasGet.Count > 0)
                         {
                             // Flag that makes only the first layout row become DetailSalas. The

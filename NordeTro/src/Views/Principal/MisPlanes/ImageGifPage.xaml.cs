@@ -17,13 +17,13 @@ namespace NordeTro.Views.Principal.MisPlanes
             {
                 InitializeComponent();
                 BindingContext = new PopModalEjerciciosPageViewModel(plan);
-                // Runs after BindingContext is set; any exception here or above is swallowed, so
-                // the page still opens with whatever was already built.
+                // Runs after BindingContext is set; any exception here or above says the view
+                // could not load.
                 this.WebViewGif.Source = new HtmlWebViewSource { Html = HtmlHelper.getHtml(plan.Video, App.Ancho, App.Alto) };
             }
             catch (Exception ex)
             {
-
+                App.MessageError("No se pudo cargar la vista");
             }
         }
     }

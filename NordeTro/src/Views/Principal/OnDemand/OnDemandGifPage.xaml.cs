@@ -22,6 +22,7 @@ namespace NordeTro.Views.Principal.OnDemand
             }
             catch (Exception)
             {
+                App.MessageError("No se pudo cargar la vista");
             }
         }
     }
