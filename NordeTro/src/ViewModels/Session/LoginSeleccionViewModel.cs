@@ -68,7 +68,6 @@ namespace NordeTro.ViewModels.Session
                 // Assigning a new collection raises the change, so the view rebinds to the empty
                 // list before items arrive.
                 ListReservas = new ObservableCollection<UsuarioModel>();
-                ListReservas.Clear();
                 ServiceClient client = new ServiceClient();
                 DbContext db = new DbContext();
                 db.GetUsuario();

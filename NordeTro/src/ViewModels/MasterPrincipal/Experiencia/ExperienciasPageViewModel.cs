@@ -59,7 +59,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Experiencia
                 // Each load assigns a new collection, so a reload replaces the previous list
                 // instead of appending to it.
                 ListExperiencia = new ObservableCollection<ExperienciasModel>();
-                ListExperiencia.Clear();
 
                 ServiceClient client = new ServiceClient();
                 NordeTro.DbLocal.DbContext dbContex = new NordeTro.DbLocal.DbContext();

@@ -57,7 +57,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Indicadores
                 // A new collection on each load replaces the previous list instead of appending to
                 // it.
                 ListReservas = new ObservableCollection<SedesTurnosModel>();
-                listReservas.Clear();
                 ServiceClient serviceClient = new ServiceClient();
                 DbContext db = new DbContext();
                 UsuarioModel user = db.GetUsuario();

@@ -58,7 +58,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 IsBusy = true;
                 ListPublicidad = new ObservableCollection<HomeModel>();
-                listPublicidad.Clear();
                 UsuarioModel user = db.GetUsuario();
                 ServiceClient serviceClient = new ServiceClient();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();

@@ -71,7 +71,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
                 IsBussy = true;
 
                 ListExperiencia = new ObservableCollection<ExperienciasModel>();
-                ListExperiencia.Clear();
 
                 ServiceClient _serviceClient = new ServiceClient();
                 DbContext db = new DbContext();

@@ -64,7 +64,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Notificaciones
             {
                 IsBussy = true;
                 ListNotificaciones = new ObservableCollection<NotificacionesModel>();
-                ListNotificaciones.Clear();
 
                 ServiceClient _serviceClient = new ServiceClient();
                 DbContext db = new DbContext();

@@ -77,10 +77,8 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
             try
             {
                 IsBusy = true;
-                // Assigning a new collection replaces the bound list through SetProperty. Clear on the
-                // new, empty collection changes nothing.
+                // Assigning a new collection replaces the bound list through SetProperty.
                 ListEjercicios = new ObservableCollection<ListaClasesModel>();
-                ListEjercicios.Clear();
 
                 ServiceClient _serviceClient = new ServiceClient();
                 DbContext db = new DbContext();

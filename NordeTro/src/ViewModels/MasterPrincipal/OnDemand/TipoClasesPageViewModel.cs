@@ -86,8 +86,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
 
                 ListReservas = new ObservableCollection<OnDemandClasesModel>();
 
-                ListReservas.Clear();
-
                 ServiceClient _serviceClient = new ServiceClient();
                 DbContext db = new DbContext();
 

@@ -100,7 +100,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Turnos
             {
                 IsBusy = true;
                 ListReservas = new ObservableCollection<SedesTurnosModel>();
-                ListReservas.Clear();
 
                 var service = new ServiceClient();
 

@@ -69,7 +69,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
             {
                 IsBusy = true;
                 ListReservas = new ObservableCollection<SedesTurnosModel>();
-                ListReservas.Clear();
                 ServiceClient service = new ServiceClient();
                 DbContext db = new DbContext();
                 var user = db.GetUsuario();

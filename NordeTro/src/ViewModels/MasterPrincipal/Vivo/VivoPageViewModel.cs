@@ -85,7 +85,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                 // classes even if the request fails. This load fills only its own collection, so
                 // an earlier day's load that ends later adds nothing to the one shown.
                 var lista = ListReservas = new ObservableCollection<ReservaTurnosModel>();
-                ListReservas.Clear();
                 ServiceClient ServiceClient = new ServiceClient();
                 DbContext dbContext = new DbContext();
                 var user = dbContext.GetUsuario();
