@@ -25,7 +25,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         {
             try
             {
-                this.Plan = new ListaClasesModel();
                 this.Plan = plan;
                 var Small = App.Alto / 3;
                 var Large = Small + Small;

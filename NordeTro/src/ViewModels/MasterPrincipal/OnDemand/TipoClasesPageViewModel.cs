@@ -89,9 +89,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
                 ServiceClient _serviceClient = new ServiceClient();
                 DbContext db = new DbContext();
 
-                // The placeholder user is replaced by the one stored locally. Its on-demand logo
-                // is converted for the page header.
-                User = new UsuarioModel();
+                // The user stored locally; its on-demand logo is converted for the page header.
                 User = db.GetUsuario();
                 User.ImageLogoConvert = ImageConvert.ConvertToBase(User.OnDemandLogo);
 

@@ -18,7 +18,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         {
             try
             {
-                Plan = new PlanEntrenamientoEjercicios();
                 Plan = plan;
 
                 // The height is two thirds of the screen height, using integer division. For

@@ -21,7 +21,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
         {
             try
             {
-                Plan = new PlanEntrenamiento();
                 Plan = plan;
             }
             catch (Exception ex)

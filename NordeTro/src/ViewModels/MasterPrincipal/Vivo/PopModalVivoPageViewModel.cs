@@ -26,7 +26,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
         {
             try
             {
-                Plan = new ReservaTurnosModel();
                 Plan = plan;
                 // Integer division gives two thirds rounded down per third. For example, Alto 800
                 // gives 266, so the height is 532.
