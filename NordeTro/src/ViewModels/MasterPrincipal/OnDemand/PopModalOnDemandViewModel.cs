@@ -10,26 +10,26 @@ namespace NordeTro.ViewModels.MasterPrincipal.OnDemand
         #region Properties
         public ListaClasesModel Plan
         {
-            get { return planejerccios; }
-            set { SetProperty(ref planejerccios, value); }
+            get { return plan; }
+            set { SetProperty(ref plan, value); }
         }
-        private ListaClasesModel planejerccios;
+        private ListaClasesModel plan;
         #endregion
 
         /// <summary>
         /// Writes the size straight onto the caller's model, since Plan ends up as that same
         /// object. The width is the full screen and the height is two thirds of it: with Alto 900,
-        /// Small is 300 and Alto becomes 600.
+        /// tercio is 300 and Alto becomes 600.
         /// </summary>
         public PopModalOnDemandViewModel(ListaClasesModel plan)
         {
             try
             {
                 this.Plan = plan;
-                var Small = App.Alto / 3;
-                var Large = Small + Small;
+                var tercio = App.Alto / 3;
+                var alto = tercio + tercio;
                 this.Plan.Ancho = App.Ancho;
-                this.Plan.Alto = Large;
+                this.Plan.Alto = alto;
             }
             catch (Exception)
             {

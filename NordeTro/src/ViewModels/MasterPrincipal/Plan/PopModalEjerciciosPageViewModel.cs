@@ -7,11 +7,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
 {
     public class PopModalEjerciciosPageViewModel : BindableBase
     {
-        PlanEntrenamientoEjercicios planejerccios;
+        PlanEntrenamientoEjercicios plan;
         public PlanEntrenamientoEjercicios Plan
         {
-            get { return planejerccios; }
-            set { SetProperty(ref planejerccios, value); }
+            get { return plan; }
+            set { SetProperty(ref plan, value); }
         }
 
         public PopModalEjerciciosPageViewModel(PlanEntrenamientoEjercicios plan)
@@ -24,11 +24,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
                 // example, 800 gives 266, so the height is 532.
                 int tercio = App.Alto / 3; 
 
-                var Alto = tercio + tercio;
+                var alto = tercio + tercio;
 
                 // The popup spans the full screen width.
                 Plan.Ancho = App.Ancho;
-                Plan.Alto = Alto;
+                Plan.Alto = alto;
             }
             catch (Exception ex)
             {

@@ -7,11 +7,11 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
 {
     public class WodPageViewModel : BindableBase
     {
-        PlanEntrenamiento planejerccios;
+        PlanEntrenamiento plan;
         public PlanEntrenamiento Plan
         {
-            get { return planejerccios; }
-            set { SetProperty(ref planejerccios, value); }
+            get { return plan; }
+            set { SetProperty(ref plan, value); }
         }
 
         /// <summary>

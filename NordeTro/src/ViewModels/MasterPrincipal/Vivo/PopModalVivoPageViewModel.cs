@@ -10,12 +10,12 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
 {
     public class PopModalVivoPageViewModel : BindableBase
     {
-        ReservaTurnosModel planejerccios;
+        ReservaTurnosModel plan;
 
         public ReservaTurnosModel Plan
         {
-            get { return planejerccios; }
-            set { SetProperty(ref planejerccios, value); }
+            get { return plan; }
+            set { SetProperty(ref plan, value); }
         }
 
         /// <summary>
