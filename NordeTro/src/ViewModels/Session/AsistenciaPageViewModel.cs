@@ -121,8 +121,6 @@ namespace NordeTro.ViewModels.Session
             {
                 IsBusy = true;
                 ServiceClient client = new ServiceClient();
-                DbContext db = new DbContext();
-                db.GetUsuario();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
                 var sedes = await client.GetListAllWithParam<List<SedesTurnosModel>>(Configuration.BaseUrl, "pnl/spapp/wsturnero_sedes?client=SUPPORT_CLIENT_ID_PLACEHOLDER");

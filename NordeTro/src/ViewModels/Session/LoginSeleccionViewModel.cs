@@ -69,8 +69,6 @@ namespace NordeTro.ViewModels.Session
                 // list before items arrive.
                 ListReservas = new ObservableCollection<UsuarioModel>();
                 ServiceClient client = new ServiceClient();
-                DbContext db = new DbContext();
-                db.GetUsuario();
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 // A null Documento is sent as an empty dni.
                 string url = "pnl/spapp/socio_multisedes?client=CLIENT_ID_PLACEHOLDER&dni=" + Uri.EscapeDataString(Documento ?? string.Empty);

@@ -60,7 +60,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisBeneficios
                 ListPublicidad = new ObservableCollection<HomeModel>();
                 UsuarioModel user = db.GetUsuario();
                 ServiceClient serviceClient = new ServiceClient();
-                DependencyService.Get<IProgressDialog>().ProgressDialogShow();
                 var resultPublicidad = await serviceClient.GetListAllWithParam<List<HomeModel>>(Configuration.BaseUrl,
                $"pnl/spapp/ws_home_beneficios?client={user.Client}&ptovta={user.Sede}&socio={user.IdUser}");
                 if (resultPublicidad != null && resultPublicidad.Count > 0)

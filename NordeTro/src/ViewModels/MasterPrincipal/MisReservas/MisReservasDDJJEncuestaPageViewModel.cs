@@ -164,7 +164,6 @@ namespace NordeTro.ViewModels.MasterPrincipal.MisReservas
 
                 DbContext db = new DbContext();
                 UsuarioModel User = db.GetUsuario();
-                TableToken Token = db.GetToken();
 
                 ServiceClient _serviceClient = new ServiceClient();
 
