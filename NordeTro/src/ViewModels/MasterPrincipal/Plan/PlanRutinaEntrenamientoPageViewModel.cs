@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -114,7 +113,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Plan
                     {
                         App.MasterPageDetail.Detail.Navigation.PushAsync(new ImageEjerciciosPage(SelectedEjercicios), true);
                     }
-                    else if (new string[] { ".gif" }.Contains(Path.GetExtension(SelectedEjercicios.Video.Split('?')[0]).ToLowerInvariant()))
+                    else if (Path.GetExtension(SelectedEjercicios.Video.Split('?')[0]).ToLowerInvariant() == ".gif")
                     {
                         App.MasterPageDetail.Detail.Navigation.PushAsync(new ImageGifPage(SelectedEjercicios), true);
                     }
