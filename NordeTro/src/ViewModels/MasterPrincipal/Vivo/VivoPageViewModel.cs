@@ -130,14 +130,14 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                     // The date is recomputed from Date so the check and the booking use the day
                     // currently shown.
                     fecha = Date.Date.ToString("yyyy-MM-dd");
-                    var ReponseModel = await ServiceClient.GetListAllWithParam<VivoModel>(Configuration.BaseUrl, "pnl/spapp/wsenvivo_x_fecha?client=" + user.Client + "&socio=" + user.IdUser + "&id=" + SelectedReserva.Id + "&fecha=" + fecha);
+                    var vivo = await ServiceClient.GetListAllWithParam<VivoModel>(Configuration.BaseUrl, "pnl/spapp/wsenvivo_x_fecha?client=" + user.Client + "&socio=" + user.IdUser + "&id=" + SelectedReserva.Id + "&fecha=" + fecha);
                     // Only "1" allows joining; any other value shows the server's message and
                     // nothing is booked. No reply at all is reported as a connection problem.
-                    if (ReponseModel?.Habilita == "1")
+                    if (vivo?.Habilita == "1")
                     {
                         // The server's message is the confirmation text; declining leaves the
                         // class unbooked.
-                        var result = await Application.Current.MainPage.DisplayAlert("Clases en Vivo", ReponseModel.Mensaje, "Confirmar", "Cancelar");
+                        var result = await Application.Current.MainPage.DisplayAlert("Clases en Vivo", vivo.Mensaje, "Confirmar", "Cancelar");
                         if (result)
                         {
                             ResponseMessage response = await ServiceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, "pnl/spapp/wsturnero_reserva_x_fecha?client=" + user.Client + "&id=" + SelectedReserva.Id + "&socio=" + user.IdUser + "&fecha=" + fecha + "&tipo_reserva=0");
@@ -164,7 +164,7 @@ namespace NordeTro.ViewModels.MasterPrincipal.Vivo
                     }
                     else
                     {
-                        App.MessageError(ReponseModel?.Mensaje ?? "Verifique su conexion a internet");
+                        App.MessageError(vivo?.Mensaje ?? "Verifique su conexion a internet");
                     }
                 }
             }
